@@ -1,0 +1,65 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using TMPro;
+
+public class SetCredits : MonoBehaviour
+{
+    public static bool playCollectRewardAnimation = false;
+
+    TextMeshProUGUI t;
+    int currentCredits;
+    float lastMoveTime;
+    float waitTimeForMoves = 0.01f;
+    
+    private bool oneTimeCoroutine = true;
+    // Start is called before the first frame update
+    void Start()
+    {
+        t = GetComponent<TextMeshProUGUI>();
+        t.text = "CR: " + GameValues.Instance.currentCredits;
+        currentCredits = GameValues.Instance.currentCredits;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if(playCollectRewardAnimation)
+        {
+            if(oneTimeCoroutine)
+            {
+                oneTimeCoroutine = false;
+                StartCoroutine(countCredits());
+                Invoke("SetPlayAnimationFalse", 1f);
+            }
+        }
+        else
+        {
+            t.text = "CR: " + GameValues.Instance.currentCredits;    
+        }
+    }
+
+    void SetPlayAnimationFalse()
+    {
+        playCollectRewardAnimation = false;
+    }
+    IEnumerator countCredits()
+    {
+        while(currentCredits < GameValues.Instance.currentCredits)
+        {
+            if(Time.time >= lastMoveTime + waitTimeForMoves)
+            {
+                lastMoveTime = Time.time;
+                currentCredits += 2;
+                t.text = "CR: " + currentCredits.ToString();
+            }    
+            yield return null;
+        }
+        if(currentCredits > GameValues.Instance.currentCredits)
+        {
+            currentCredits = GameValues.Instance.currentCredits;
+             t.text = "CR: " + currentCredits.ToString();
+        }
+        playCollectRewardAnimation = false;
+    }
+}
