@@ -34,8 +34,8 @@ public class AdMobManager : MonoBehaviour {
         {
             Debug.Log("Showing Ad");
             this.interstitial.Show();
-            // The close handler is attached only once the ad is really shown, and it destroys this
-            // interstitial. RequestInterstitial runs only from Start.
+            // The close handler is attached only once the ad is really shown; it destroys this
+            // interstitial and requests the next one.
             this.interstitial.OnAdClosed += HandleOnAdClosed;
         }
     }
@@ -53,6 +53,7 @@ public class AdMobManager : MonoBehaviour {
     {
         Debug.Log("Ad Closed Button Clicked");
         this.interstitial.Destroy();
+        RequestInterstitial();
     }
 
 

@@ -34,6 +34,7 @@ public class AdsManager : MonoBehaviour {
 		if (Advertisement.IsReady(zone))
 		{
 			Advertisement.Show(zone,option);
+			StartCoroutine(WaitForAd());
 		}
 	}
 

@@ -55,7 +55,10 @@ public class ConfigPlayerPrefs : MonoBehaviour
     {
         WWW file = new WWW(externalFile);
         yield return file;
-        SetValues(file.text);
+        if (!string.IsNullOrEmpty(file.error))
+            SetFromDefault();
+        else
+            SetValues(file.text);
     }
 
     /// <summary>
@@ -93,10 +96,9 @@ public class ConfigPlayerPrefs : MonoBehaviour
                 return ;
              
 
-            // Stops the whole pass, not just this key, once a stored power-up key is reached, so
-            // later keys stay unchanged.
+            // A power-up key that is already stored is skipped, so the player's charges are kept.
             if ((key == "PowerUp_Invisible" && PlayerPrefs.HasKey("PowerUp_Invisible")) || (key == "PowerUp_Gun" && PlayerPrefs.HasKey("PowerUp_Gun")))
-                return;
+                continue;
 
             // Also stores the new version, so the same file is not applied again.
             PlayerPrefs.SetInt(key, value);

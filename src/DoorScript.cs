@@ -23,8 +23,7 @@ public class DoorScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// Steps one sprite every 0.2 seconds; the count is taken from DoorOpeningAnimation while
-    /// sprites are read from sprites, so sprites needs at least as many entries.
+    /// Steps one frame of DoorOpeningAnimation every 0.2 seconds.
     /// </summary>
     private void Playanimation()
     {
@@ -33,7 +32,7 @@ public class DoorScript : MonoBehaviour {
             doorAnim.SetActive(false);            
             return;
         }
-        gameObject.GetComponent<SpriteRenderer>().sprite = sprites[i++];
+        gameObject.GetComponent<SpriteRenderer>().sprite = DoorOpeningAnimation[i++];
         Invoke("Playanimation", 0.2f);
     }
 

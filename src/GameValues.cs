@@ -98,6 +98,7 @@ public class GameValues
         AllCreditPositions = new List<Vector3>();
         AllDoorPositions = new List<Vector3>();
         AllButtonPositions = new List<Vector3>();
+        Awake();
     }
 
 
@@ -248,7 +249,7 @@ public class GameValues
             PlayerPrefs.SetInt(temp, continentsUnlocked[i]);
         }
         PlayerPrefs.SetInt("allTimeScore", allTimeScore);
-        PlayerPrefs.SetInt("PowerUpInvisible", PowerUp_Invisible);
-        PlayerPrefs.SetInt("PowerUpGun", PowerUp_Gun);
+        PlayerPrefs.SetInt("PowerUp_Invisible", PowerUp_Invisible);
+        PlayerPrefs.SetInt("PowerUp_Gun", PowerUp_Gun);
     }
 }

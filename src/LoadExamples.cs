@@ -1,11 +1,13 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public class LoadExamples:MonoBehaviour {
 
 	/// <summary>
-	/// The body is empty, so a call does nothing for any level.
+	/// Loads the scene named level.
 	/// </summary>
 	public void LoadExample( string level){
+		SceneManager.LoadScene( level);
 	}
 
 }

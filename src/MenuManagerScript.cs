@@ -113,9 +113,8 @@ public class MenuManagerScript : MonoBehaviour {
 
 			oldDate = DateTime.FromBinary (temp);
 
-			// Only the day of the month is compared, so the same day number in a different month
-			// counts as the same day and hides the reward marker.
-			if (oldDate.Day != currentDate.Day || temp == 0) {
+			// The marker shows on any other date than the last reward's.
+			if (oldDate.Date != currentDate.Date || temp == 0) {
 				rewardImage.SetActive (true);
 			}
 
@@ -624,18 +623,18 @@ public class MenuManagerScript : MonoBehaviour {
 		// A reward the next calendar day extends the streak, wrapping back to day 1 after day 5.
 		// Any other different day starts over at day 1, and the same day marks the reward as
 		// already collected.
-		if (currentDate.Day == oldDate.Day + 1) {
+		if (currentDate.Date == oldDate.Date.AddDays (1)) {
 			daysRewarded++;
 			if (daysRewarded >= 6) {
 				daysRewarded = 1;
 			}
 			PlayerPrefs.SetInt ("daysRewarded", daysRewarded);
 			PlayerPrefs.SetString ("lastDate", currentDate.ToBinary ().ToString ());
-		} else if (currentDate.Day != oldDate.Day) {
+		} else if (currentDate.Date != oldDate.Date) {
 			daysRewarded = 1;
 			PlayerPrefs.SetInt ("daysRewarded", daysRewarded);
 			PlayerPrefs.SetString ("lastDate", currentDate.ToBinary ().ToString ());
-		} else if (currentDate.Day == oldDate.Day) {
+		} else if (currentDate.Date == oldDate.Date) {
 			rewardCollected = true;
 			daysRewarded = 1;
 		} 
@@ -680,6 +679,7 @@ public class MenuManagerScript : MonoBehaviour {
 		// This is not guarded against being called twice; rewardCollected only affects how the
 		// panel is drawn.
 		GameValues.Instance.currentCredits+=GameValues.Instance.dailyCreditReward[daysRewarded-1];
+		GameValues.Instance.StoreValues ();
 		SetCredits.playCollectRewardAnimation = true;
 		rewardDaysCollected [daysRewarded - 1].SetActive (true);
 		rewardDaysCurrent [daysRewarded - 1].SetActive (false);

@@ -28,7 +28,7 @@ public class MyCrossPromotion : MonoBehaviour
                 gameplaySessions = PlayerPrefs.GetInt("gameplaySessions");
                 print("======>>Previous Game Play " + gameplaySessions);
                 gameplaySessions = gameplaySessions + 1;
-                PlayerPrefs.SetInt("session", gameplaySessions);
+                PlayerPrefs.SetInt("gameplaySessions", gameplaySessions);
                 print("======>>Setting Game Play to " + gameplaySessions);
             }
 

@@ -231,26 +231,38 @@ public class Purchaser : MonoBehaviour, IStoreListener
         if (String.Equals(args.purchasedProduct.definition.id, Packof10Invisibility, StringComparison.Ordinal))
         {
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+            GameValues.Instance.PowerUp_Invisible += 10;
+            GameValues.Instance.StoreValues();
         }
 		else if (String.Equals(args.purchasedProduct.definition.id, Packof20Invisibility, StringComparison.Ordinal))
 		{
 			Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+			GameValues.Instance.PowerUp_Invisible += 20;
+			GameValues.Instance.StoreValues();
 		}
 		else if (String.Equals(args.purchasedProduct.definition.id, Packof50Invisibility, StringComparison.Ordinal))
 		{
 			Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+			GameValues.Instance.PowerUp_Invisible += 50;
+			GameValues.Instance.StoreValues();
 		}
 		else if (String.Equals(args.purchasedProduct.definition.id, Packof10Tranquilizers, StringComparison.Ordinal))
 		{
 			Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+			GameValues.Instance.PowerUp_Gun += 10;
+			GameValues.Instance.StoreValues();
 		}
 		else if (String.Equals(args.purchasedProduct.definition.id, Packof20Tranquilizers, StringComparison.Ordinal))
 		{
 			Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+			GameValues.Instance.PowerUp_Gun += 20;
+			GameValues.Instance.StoreValues();
 		}
 		else if (String.Equals(args.purchasedProduct.definition.id, Packof50Tranquilizers, StringComparison.Ordinal))
 		{
 			Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+			GameValues.Instance.PowerUp_Gun += 50;
+			GameValues.Instance.StoreValues();
 		}
 		else if (String.Equals(args.purchasedProduct.definition.id, UltimateHeistPack, StringComparison.Ordinal))
 		{
