@@ -7,7 +7,7 @@ using static Make;
 
 static partial class Scenes
 {
-    static readonly string[] continents = { "NorthAmerica", "SouthAmerica", "Europe", "Asia", "Africa" };
+    static string[] continents = { "NorthAmerica", "SouthAmerica", "Europe", "Asia", "Africa" };
 
     public static void Splash()
     {

@@ -12,7 +12,7 @@ using static Make;
 
 public static class Host
 {
-    static readonly List<int> fingers = new List<int>();
+    static List<int> fingers = new List<int>();
 
     public static void Main(string[] args)
     {
@@ -194,12 +194,14 @@ public static class Host
     {
         var g = Find(name, false);
         if (g == null) return "no object " + name;
-        var parts = new List<string> { g.activeInHierarchy ? "active" : "inactive", "position " + g.transform.position };
+        var parts = new List<string> { g.activeInHierarchy ? "active" : "inactive", "position " + g.transform.position, "rotation " + g.transform.eulerAngles };
         var sprite = g.GetComponent<SpriteRenderer>()?.sprite ?? g.GetComponent<Image>()?.sprite;
         if (sprite != null) parts.Add("sprite " + sprite.name);
         var colour = g.GetComponent<SpriteRenderer>()?.color ?? g.GetComponent<Graphic>()?.color ?? g.GetComponent<Renderer>()?.material.color;
         if (colour != null) parts.Add("colour " + colour);
         if (g.GetComponent<Image>() is Image image && image.fillAmount < 1) parts.Add("fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
+        if (g.GetComponent<RawImage>() is RawImage raw) parts.Add("texture " + (raw.texture?.name ?? "none"));
+        if (g.GetComponent<Canvas>() is Canvas canvas) parts.Add("canvas " + (canvas.enabled ? "shown" : "hidden"));
         if (Text(g) is string text) parts.Add("text \"" + text + "\"");
         if (g.GetComponent<Animator>() is Animator anim) parts.Add("animator " + (anim.enabled ? "on" : "off") + (anim.state == null ? "" : " " + anim.state));
         if (g.GetComponent<Button>() is Button b) parts.Add(b.interactable ? "interactable" : "not interactable");

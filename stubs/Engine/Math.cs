@@ -103,7 +103,7 @@ namespace UnityEngine
         static float Wrap(float radians)
         {
             float d = radians * Mathf.Rad2Deg % 360f;
-            d = d < 0 ? d + 360f : d;
+            d = d < 0 ? d + 360f : d + 0f;
             return Math.Abs(d - Mathf.Round(d)) < 1e-3f ? Mathf.Round(d) % 360f : d;
         }
 

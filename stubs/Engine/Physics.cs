@@ -57,7 +57,7 @@ namespace UnityEngine
     public static class Physics2D
     {
         const float touch = 0.01f;
-        static readonly HashSet<(BoxCollider2D, BoxCollider2D)> contacts = new HashSet<(BoxCollider2D, BoxCollider2D)>();
+        static HashSet<(BoxCollider2D, BoxCollider2D)> contacts = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 
         static List<BoxCollider2D> Colliders() =>
             Engine.Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<BoxCollider2D>().Where(c => c.enabled).ToList();

@@ -42,7 +42,7 @@ namespace UnityEngine
     /// <summary>Kept in memory; Load and Save keep them in a file between runs.</summary>
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, string> values = new Dictionary<string, string>();
+        static Dictionary<string, string> values = new Dictionary<string, string>();
         public static string file;
 
         public static bool HasKey(string key) => values.ContainsKey(key);
@@ -77,7 +77,7 @@ namespace UnityEngine
 
     public static class Resources
     {
-        public static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
+        public static Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
         public static string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         public static Object Load(string path)
@@ -101,8 +101,8 @@ namespace UnityEngine
     /// <summary>Touches and keys that the host sets for one frame.</summary>
     public static class Input
     {
-        static readonly List<Touch> touches = new List<Touch>();
-        static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
+        static List<Touch> touches = new List<Touch>();
+        static HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
         public static int touchCount => touches.Count;
         public static Touch GetTouch(int i) => touches[i];
         public static bool GetKeyUp(KeyCode key) => keysUp.Contains(key);

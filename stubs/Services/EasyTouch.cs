@@ -23,7 +23,7 @@ namespace HedgehogTeam.EasyTouch
 
         public static event TouchHandler On_TouchStart, On_TouchUp, On_SimpleTap, On_DoubleTap;
         public static Gesture current = new Gesture();
-        public static readonly List<Camera> cameras = new List<Camera>();
+        public static List<Camera> cameras = new List<Camera>();
         public static bool autoSelect = true, autoUpdatePickedObject = true;
         static LayerMask pickable3D = 1;
 

@@ -18,7 +18,7 @@ namespace GooglePlayGames
 {
     public class PlayGamesPlatform : ILocalUser
     {
-        public static readonly PlayGamesPlatform Instance = new PlayGamesPlatform();
+        public static PlayGamesPlatform Instance = new PlayGamesPlatform();
         public readonly Dictionary<string, double> achievements = new Dictionary<string, double>();
         public readonly Dictionary<string, long> scores = new Dictionary<string, long>();
         public bool authenticated { get; private set; }
