@@ -36,8 +36,14 @@ public abstract class GameTest
     /// <summary>Runs the host's commands, one a line, and returns what the program printed.</summary>
     protected string Run(string commands)
     {
+        return Printed(() => { foreach (var line in commands.Split('\n')) Host.Command(line); });
+    }
+
+    /// <summary>What the program printed while the action ran.</summary>
+    protected string Printed(Action action)
+    {
         int start = output.GetStringBuilder().Length;
-        foreach (var line in commands.Split('\n')) Host.Command(line);
+        action();
         return output.ToString().Substring(start);
     }
 
