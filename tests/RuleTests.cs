@@ -12,25 +12,34 @@ public class RuleTests : GameTest
 
     // ---- results
 
+    string Complete(int moves)
+    {
+        GameValues.gameMoves = moves;
+        Run("load Infiltrate");
+        Get<LevelComplete>("LevelManager").enabled = true;
+        Run("wait 3");
+        return Text("Score") + " " + Text("CreditsEarned");
+    }
+
     [Fact]
     public void Level_complete_scores_against_par_and_halves_a_replay()
     {
         StartGame();
         GameValues.Instance.CurrentLevelNum = 1;
-        GameValues.gameMoves = 15;
-        Run("load Infiltrate");
-        Get<LevelComplete>("LevelManager").enabled = true;
-        Run("wait 3");
-        Assert.Equal("2000", Text("Score"));
-        Assert.Equal("350", Text("CreditsEarned"));
-
-        GameValues.gameMoves = 9;
-        Run("load Infiltrate");
-        Get<LevelComplete>("LevelManager").enabled = true;
-        Run("wait 3");
-        Assert.Equal("10000", Text("Score"));
-        Assert.Equal("175", Text("CreditsEarned"));
+        Assert.Equal("2000 350", Complete(15));
+        Assert.Equal("10000 175", Complete(9));
         Assert.Equal(525, PlayerPrefs.GetInt("currentCredits"));
+    }
+
+    [Fact]
+    public void The_last_level_shows_more_levels_instead_of_the_complete_screen()
+    {
+        StartGame();
+        GameValues.Instance.CurrentLevelNum = 50;
+        Run("load Infiltrate\ntap\ntap\ntap\ntap\nwait 5");
+        Assert.True(Find("MoreLevels").activeSelf);
+        Assert.False(Find("LevelCompleteCanvas").activeSelf);
+        Assert.Contains("== Scene Menu", Run("click MoreLevelsMenu\nwait 1"));
     }
 
     [Fact]

@@ -31,7 +31,6 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float mass = 1;
-        public bool isKinematic;
         internal Vector2 force;
 
         public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force)
@@ -44,7 +43,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
         public float distance;
     }
 
@@ -76,7 +74,7 @@ namespace UnityEngine
                 if (origin.x >= min.x && origin.x <= max.x && origin.y >= min.y && origin.y <= max.y) continue;
                 float near = 0, far = distance;
                 if (!Slab(origin.x, d.x, min.x, max.x, ref near, ref far) || !Slab(origin.y, d.y, min.y, max.y, ref near, ref far)) continue;
-                if (near < best.distance) best = new RaycastHit2D { collider = c, distance = near, point = origin + d * near };
+                if (near < best.distance) best = new RaycastHit2D { collider = c, distance = near };
             }
             return best.collider == null ? new RaycastHit2D() : best;
         }
@@ -98,7 +96,7 @@ namespace UnityEngine
             {
                 body.velocity += body.force * (dt / body.mass);
                 body.force = Vector2.zero;
-                if (body.isKinematic || body.velocity.sqrMagnitude == 0) continue;
+                if (body.velocity.sqrMagnitude == 0) continue;
                 var own = all.Where(c => c.gameObject == body.gameObject && !c.isTrigger).ToList();
                 Vector3 start = body.transform.position, move = body.velocity * dt;
                 var solids = all.Where(o => !o.isTrigger && o.gameObject != body.gameObject &&

@@ -10,15 +10,13 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float time, deltaTime, unscaledTime;
+        public static float time, deltaTime;
         public static float timeScale = 1f;
-        public static float fixedDeltaTime => Engine.step;
     }
 
     public static class Debug
     {
         public static void Log(object message) => Engine.Print(message);
-        public static void LogWarning(object message) => Engine.Print("Warning: " + message);
         public static void LogError(object message) => Engine.Print("Error: " + message);
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
@@ -50,7 +48,6 @@ namespace UnityEngine
         public static string GetString(string key, string fallback = "") => values.TryGetValue(key, out var v) ? v : fallback;
         public static void SetInt(string key, int value) => values[key] = value.ToString(CultureInfo.InvariantCulture);
         public static void SetString(string key, string value) => values[key] = value;
-        public static void DeleteAll() => values.Clear();
 
         public static void Load(string path)
         {
@@ -89,12 +86,12 @@ namespace UnityEngine
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum KeyCode { None, Escape, Space, Return }
+    public enum KeyCode { None, Escape }
 
     public struct Touch
     {
         public int fingerId;
-        public Vector2 position, deltaPosition;
+        public Vector2 position;
         public TouchPhase phase;
     }
 
