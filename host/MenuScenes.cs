@@ -73,9 +73,8 @@ static partial class Scenes
         menu.dailyRewardText = Tmp("RewardText", rewardPanel.transform);
         var days = Enumerable.Range(1, 5).Select(i => Obj("Day" + i, rewardPanel.transform)).ToArray();
         menu.rewardDaysSimple = days.Select(d => Obj(d.name + "Simple", d.transform, false)).ToArray();
-        menu.rewardDaysCurrent = days.Select(d => Obj(d.name + "Current", d.transform, false)).ToArray();
+        menu.rewardDaysCurrent = days.Select(d => Button(d.name + "Current", d.transform, menu._CollectTodaysReward, false).gameObject).ToArray();
         menu.rewardDaysCollected = days.Select(d => Obj(d.name + "Collected", d.transform, false)).ToArray();
-        Button("Collect", rewardPanel.transform, menu._CollectTodaysReward);
         Tmp("RewardCredits", rewardPanel.transform).gameObject.Add<SetCredits>();
         Button("RewardClose", rewardPanel.transform, menu.RewardMenuCloseButton);
 

@@ -33,6 +33,7 @@ public class Infalater : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
+        Time.timeScale = 1f;
         // Ten-second limit. The countdown starts on the first tap, not when the scene loads.
         t = 10;
         TimeText2.text = t.ToString();
@@ -189,9 +190,11 @@ public class Infalater : MonoBehaviour {
         // Reports CurrentLevelNum + 1 under the key "Level Number: ".
         dict.Add("Level Number: ", GameValues.Instance.CurrentLevelNum + 1);
         Analytics.CustomEvent(analyticsEvent, dict);
-        // Level 50 shows moreLevels and skips the complete screen, the ad and the achievement.
+        // Level 50 records the win and shows moreLevels; it skips the complete screen, the ad and
+        // the achievement.
         if (GameValues.Instance.CurrentLevelNum == 50)
         {
+            manager.GetComponent<LevelComplete>().enabled = true;
             moreLevels.SetActive(true);
             return;
         }

@@ -16,14 +16,14 @@ public class MapManager : MonoBehaviour {
 	void OnEnable()
 	{
 		animationNum = 0;
-		// Runs every 0.1 s; InvokeRepeating keeps running on a disabled object, so each re-enable
-		// adds another repeat.
+		// Runs every 0.1 s while the map shows; OnDisable cancels it.
 		InvokeRepeating ("BGAnimation", 0.1f, 0.1f);
 	}
 
 
 	void OnDisable()
 	{
+		CancelInvoke ();
 		// Disabling the map, by any route, always restores the menu canvas.
 		CanvasMenu.SetActive (true);
 		CanvasMap.SetActive (false);

@@ -41,8 +41,8 @@ public class MenuManagerScript : MonoBehaviour {
 	/// </summary>
 	public static float swipeLimit = 60f;
 
-	private DateTime currentDate;
-	private DateTime oldDate;
+	private static DateTime currentDate;
+	private static DateTime oldDate;
 	private int daysRewarded;
 
 	public Sprite[] BgAnimation;
@@ -274,6 +274,7 @@ public class MenuManagerScript : MonoBehaviour {
 			{
 				touch = Input.GetTouch(0);
 				swipeStart = touch.position;
+				swipeDirection = Vector2.zero;
 			}
 
 			if (touch.phase == TouchPhase.Moved)
@@ -288,8 +289,7 @@ public class MenuManagerScript : MonoBehaviour {
 				touchDetected = false;
 			}
 				
-		// swipeDirection keeps its last value after the finger lifts, so a later touch that has
-		// not moved yet is still judged by the old drag.
+		// A new touch clears the old drag, so it is judged only by its own movement.
 		if(swipeDirection.x > swipeLimit && swipeDirection.y > -swipeLimit && swipeDirection.y < swipeLimit)
 			{
 				// A right swipe moves to the previous page, but only while that page exists (its
@@ -630,10 +630,12 @@ public class MenuManagerScript : MonoBehaviour {
 			}
 			PlayerPrefs.SetInt ("daysRewarded", daysRewarded);
 			PlayerPrefs.SetString ("lastDate", currentDate.ToBinary ().ToString ());
+			oldDate = currentDate;
 		} else if (currentDate.Date != oldDate.Date) {
 			daysRewarded = 1;
 			PlayerPrefs.SetInt ("daysRewarded", daysRewarded);
 			PlayerPrefs.SetString ("lastDate", currentDate.ToBinary ().ToString ());
+			oldDate = currentDate;
 		} else if (currentDate.Date == oldDate.Date) {
 			rewardCollected = true;
 			daysRewarded = 1;
@@ -676,8 +678,7 @@ public class MenuManagerScript : MonoBehaviour {
 		if (GameValues.Instance.soundOn) {
 			AudioSource.PlayClipAtPoint (buttonClickSound, cameraPos, menuSoundVolume);
 		}
-		// This is not guarded against being called twice; rewardCollected only affects how the
-		// panel is drawn.
+		// Today's Current tile is the button that calls this; hiding it stops a second collect.
 		GameValues.Instance.currentCredits+=GameValues.Instance.dailyCreditReward[daysRewarded-1];
 		GameValues.Instance.StoreValues ();
 		SetCredits.playCollectRewardAnimation = true;

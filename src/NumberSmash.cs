@@ -29,6 +29,7 @@ public class NumberSmash : MonoBehaviour
     void Start()
     {
         isGameOver = false;
+        Time.timeScale = 1f;
         firsttouch = false;
         QuestionNumber = 10;
         MakeQuestion();

@@ -25,6 +25,14 @@ public class MinigameTests : GameTest
         return "";
     }
 
+    void HitObstacle()
+    {
+        var obstacle = Find("obstacle1");
+        obstacle.transform.position = new Vector3(0, 250, 0);
+        obstacle.GetComponent<InflaterObstacle>().f = 0;
+        Run("tap\ntap\nwait 1");
+    }
+
     [Fact]
     public void Job24_infiltrate_taps_lift_the_player_past_the_drifting_obstacles_and_win()
     {
@@ -50,10 +58,7 @@ public class MinigameTests : GameTest
     public void Job24_an_obstacle_hit_or_the_time_running_out_offers_a_revive_or_loses()
     {
         Infiltrate();
-        var obstacle = Find("obstacle1");
-        obstacle.transform.position = new Vector3(0, 250, 0);
-        obstacle.GetComponent<InflaterObstacle>().f = 0;
-        Run("tap\ntap\nwait 1");
+        HitObstacle();
         Assert.Equal("InfiltrateDestroy", Get<Animator>("Player").state);
         Assert.True(Find("ReviveScreen").activeSelf);
 
@@ -83,8 +88,8 @@ public class MinigameTests : GameTest
         NumberSmash();
         Answer(false);
         Assert.True(Find("ReviveScreen").activeSelf);
+        Run("click MiniRevive\nwait 0.1");
         GameManager.lastUsedRevive = -1;
-        Run("load NumberSmash\nwait 0.1");
         Answer(true);
         Run("wait 5");
         Assert.False(Find("ReviveScreen").activeSelf);
@@ -93,19 +98,22 @@ public class MinigameTests : GameTest
     }
 
     [Fact]
-    public void Job26_minigame_revive_shows_an_ad_and_reloads_and_giving_up_loses()
+    public void Job26_minigame_revive_shows_an_ad_and_reloads_a_running_game_and_giving_up_loses()
     {
-        NumberSmash();
-        Answer(false);
+        Infiltrate();
+        HitObstacle();
         string log = Run("click MiniRevive\nwait 0.1");
         Assert.Contains("Unity Ads: rewarded ad shows", log);
-        Assert.Contains("== Scene NumberSmash", log);
+        Assert.Contains("== Scene Infiltrate", log);
         Assert.False(Find("ReviveScreen").activeSelf);
-        Assert.Equal(1f, Time.timeScale);
+        Run("tap\nwait 1.05");
+        Assert.True(Get<RectTransform>("Player").anchoredPosition.y > 100);
+        Assert.Equal("9", Text("TimeText2"));
         GameManager.lastUsedRevive = -1;
-        Answer(false);
+        Run("wait 9");
+        Assert.True(Find("ReviveScreen").activeSelf);
         log = Run("click MiniLoose\nwait 1");
-        Assert.Contains("Analytics: MainGameplay_NumberSmashLose", log);
+        Assert.Contains("Analytics: MainGameplay_InfiltrateLose", log);
         Assert.Contains("== Scene Loose", log);
     }
 

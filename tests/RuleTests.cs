@@ -40,6 +40,7 @@ public class RuleTests : GameTest
         Assert.True(Find("MoreLevels").activeSelf);
         Assert.False(Find("LevelCompleteCanvas").activeSelf);
         Assert.Contains("== Scene Menu", Run("click MoreLevelsMenu\nwait 1"));
+        Assert.Equal(1, PlayerPrefs.GetInt("levelCompleted49"));
     }
 
     [Fact]
@@ -131,6 +132,20 @@ public class RuleTests : GameTest
         Reward(DateTime.Now.AddMonths(-1), 3);
         Assert.True(Find("RewardMarker").activeSelf);
         Assert.True(Find("Day1Current").activeSelf);
+    }
+
+    [Fact]
+    public void Reopening_the_panel_keeps_the_stored_streak_and_a_later_menu_visit_still_offers_the_reward()
+    {
+        PlayerPrefs.SetString("lastDate", DateTime.Now.AddDays(-1).ToBinary().ToString());
+        PlayLevel(1);
+        Run("click Menu\nwait 1\nclick Reward");
+        Assert.True(Find("Day1Current").activeSelf);
+
+        Reward(DateTime.Now.AddDays(-1), 2);
+        Run("click RewardClose\nclick Reward");
+        Assert.Equal(3, PlayerPrefs.GetInt("daysRewarded"));
+        Assert.True(Find("Day1Collected").activeSelf);
     }
 
     // ---- remote tuning values

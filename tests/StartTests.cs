@@ -75,16 +75,26 @@ public class StartTests : GameTest
         var menu = Get<MenuManagerScript>("MenuManager");
         Assert.True(Find("Maps").activeSelf);
         Assert.Equal(-1, menu.currentmap);
-        Run("swipe right\nwait 1");
+        Run("click Previous");
         Assert.Equal(0, menu.currentmap);
         Assert.False(Find("Previous").activeSelf);
-        Run("swipe left");
+        Run("swipe left\nwait 1");
         Assert.Equal(-1, menu.currentmap);
-        Run("click Previous");
+        Run("swipe right\nwait 1");
         Assert.Equal(0, menu.currentmap);
         Run("key escape");
         Assert.False(Find("Maps").activeSelf);
         Assert.True(Find("Menu").activeSelf);
+        Run("click Play\nwait 1");
+        int frames = 0;
+        for (int i = 0; i < 25; i++)
+        {
+            string before = Get<Image>("MapBG").sprite.name;
+            Run("wait 0.02");
+            frames += (Get<Image>("MapBG").sprite.name[5] - before[5] + 4) % 4;
+        }
+        Assert.InRange(frames, 4, 6);
+        Run("key escape");
         Assert.Contains("Application quits", Run("key escape"));
     }
 
@@ -129,7 +139,8 @@ public class StartTests : GameTest
         Run("click Reward");
         Assert.Equal("200 Credits", Text("RewardText"));
         Assert.True(Find("Day1Current").activeSelf);
-        Run("click Collect");
+        Run("click Day1Current");
+        Assert.Contains("no active button", Run("click Day1Current"));
         Assert.Equal(200, PlayerPrefs.GetInt("currentCredits"));
         Assert.True(Find("Day1Collected").activeSelf);
         Assert.NotEqual("CR: 200", Text("RewardCredits"));

@@ -108,6 +108,7 @@ namespace UnityEngine
     {
         public void Invoke(string method, float time) => Engine.AddInvoke(this, method, time, -1f);
         public void InvokeRepeating(string method, float time, float repeatRate) => Engine.AddInvoke(this, method, time, repeatRate);
+        public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.target == this);
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public Coroutine StartCoroutine(string method) => StartCoroutine((IEnumerator)Engine.Call(this, method));
         public static void print(object message) => Debug.Log(message);
