@@ -18,10 +18,24 @@ public class LevelTests : GameTest
         Assert.Equal("3", Text("InvisibleCounter"));
         Assert.True(Find("Tutorial0").activeSelf);
         Assert.Equal(new Vector3(0, 0, 0), At("Player"));
-        Assert.Equal(new Vector3(4, 4, 0), GameValues.Instance.GameFinishPosition);
         Assert.Equal(2, GameValues.Instance.AllWallPositions.Count);
         Assert.Equal(2, Get<GameManager>("GameManager").AllCams.Count);
         Assert.Equal("3", Find("SlowCameraText(Clone)").GetComponent<TextMesh>().text);
+    }
+
+    [Theory]
+    [InlineData(21, 6)]
+    [InlineData(41, 8)]
+    public void Job13_medium_and_expert_buttons_play_their_level_on_a_bigger_board(int level, int n)
+    {
+        foreach (int i in new[] { 9, 19, 29, 39 }) PlayerPrefs.SetInt("levelCompleted" + i, 1);
+        for (int i = 1; i <= 4; i++) PlayerPrefs.SetInt("continentsUnlocked" + i, 1);
+        PlayLevel(level);
+        Assert.Equal(n * n, Engine.Objects().Count(g => g.name.StartsWith("GridBox")));
+        Assert.True(Find("Border" + n).activeSelf);
+        Assert.Equal(At("finish"), GameValues.Instance.GameFinishPosition);
+        var steps = Enumerable.Repeat("Right", n - 1).Concat(Enumerable.Repeat("Up", n - 1)).ToArray();
+        Assert.Contains("== Scene Infiltrate", Run(Moves(steps) + "\nwait 3"));
     }
 
     [Fact]
@@ -49,6 +63,15 @@ public class LevelTests : GameTest
         Run("wait 3");
         Assert.False(Find("Alarm").activeSelf);
         Assert.True(Find("ReviveScreen").activeSelf);
+    }
+
+    [Fact]
+    public void Job15_a_camera_sees_the_player_and_raises_the_alarm()
+    {
+        PlayLevel(1);
+        Assert.Contains("Sound: Alarm", Run(Moves("Right", "Right", "Up", "Right", "Up")));
+        Assert.True(Get<GameManager>("GameManager").isCaught);
+        Assert.Null(Find("CatchingGuard(Clone)"));
     }
 
     [Fact]

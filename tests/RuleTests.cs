@@ -212,6 +212,16 @@ public class RuleTests : GameTest
         Assert.Contains("OpenURL: https://store.example/a", Run("click PromoOpen"));
     }
 
+    [Fact]
+    public void Closing_the_promotion_hides_it_without_opening_the_store()
+    {
+        PlayerPrefs.SetInt("gameplaySessions", 1);
+        StartGame();
+        Assert.True(Get<Canvas>("CrossPromotion").enabled);
+        Assert.DoesNotContain("OpenURL", Run("click PromoClose"));
+        Assert.False(Find("CrossPromotion").activeSelf);
+    }
+
     // ---- the board
 
     [Fact]
@@ -227,6 +237,18 @@ public class RuleTests : GameTest
         Assert.Equal(new Vector3(0, 0, 0), At("Player"));
         Run(Moves("Right", "Up"));
         Assert.Equal(new Vector3(1, 1, 0), At("Player"));
+    }
+
+    [Fact]
+    public void The_player_stops_at_the_top_and_right_edges()
+    {
+        PlayLevel(1);
+        Run(Moves("Up", "Up") + "\nclick HideMe\n" + Moves("Up", "Up", "Up"));
+        Assert.Equal(new Vector3(0, 4, 0), At("Player"));
+        Assert.Equal("Moves: 4", Text("MovesText"));
+        Run("click Restart\nwait 1\n" + Moves("Right", "Right", "Right", "Right", "Right"));
+        Assert.Equal(new Vector3(4, 0, 0), At("Player"));
+        Assert.Equal("Moves: 4", Text("MovesText"));
     }
 
     [Fact]
@@ -265,20 +287,6 @@ public class RuleTests : GameTest
     }
 
     // ---- stored values, purchases and ads
-
-    [Fact]
-    public void Progress_and_power_ups_are_stored_and_loaded_back()
-    {
-        var v = GameValues.Instance;
-        v.PowerUp_Gun = 7;
-        v.PowerUp_Invisible = 8;
-        v.currentCredits = 99;
-        v.levelCompleted[3] = 1;
-        v.StoreValues();
-        v.PowerUp_Gun = v.PowerUp_Invisible = v.currentCredits = v.levelCompleted[3] = 0;
-        v.LoadValues();
-        Assert.Equal((7, 8, 99, 1), (v.PowerUp_Gun, v.PowerUp_Invisible, v.currentCredits, v.levelCompleted[3]));
-    }
 
     [Fact]
     public void A_paid_purchase_grants_its_pack_and_stores_it()

@@ -44,7 +44,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float pitch = 1, volume = 1;
+        public float pitch = 1;
         public void Play() => Debug.Log("Sound: " + (clip == null ? "none" : clip.name));
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1) => Debug.Log("Sound: " + (clip == null ? "none" : clip.name));
     }

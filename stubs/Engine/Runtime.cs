@@ -21,8 +21,8 @@ namespace UnityEngine
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
 
-    public enum SystemLanguage { Chinese, English, French, German, Italian, Spanish, ChineseSimplified, ChineseTraditional, Unknown }
-    public enum RuntimePlatform { Android, IPhonePlayer, OSXPlayer, WindowsPlayer }
+    public enum SystemLanguage { English, French, German, Italian, Spanish, ChineseSimplified, ChineseTraditional }
+    public enum RuntimePlatform { Android, IPhonePlayer, OSXPlayer }
 
     public static class Application
     {
@@ -85,8 +85,8 @@ namespace UnityEngine
         }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum KeyCode { None, Escape }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
+    public enum KeyCode { Escape }
 
     public struct Touch
     {
@@ -126,10 +126,7 @@ namespace UnityEngine.SceneManagement
         public int buildIndex;
     }
 
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone => true;
-    }
+    public class AsyncOperation : YieldInstruction { }
 
     public static class SceneManager
     {

@@ -1,6 +1,6 @@
 // Stand-in for the EasyTouch input package (HedgehogTeam.EasyTouch): the host's touch commands
-// raise its events; cameras, auto-select, auto-update and the pickable layers are kept as state
-// and picking honours them.
+// raise its events; cameras, auto-select, auto-update and the pickable layers are kept as state,
+// and picking checks auto-select and the pickable layers.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -18,7 +18,7 @@ namespace HedgehogTeam.EasyTouch
 
     public class EasyTouch
     {
-        public enum EvtType { None, On_TouchStart, On_TouchUp, On_SimpleTap, On_DoubleTap }
+        public enum EvtType { On_TouchStart, On_TouchUp, On_SimpleTap, On_DoubleTap }
         public delegate void TouchHandler(Gesture gesture);
 
         public static event TouchHandler On_TouchStart, On_TouchUp, On_SimpleTap, On_DoubleTap;
