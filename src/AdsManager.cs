@@ -29,12 +29,16 @@ public class AdsManager : MonoBehaviour {
 		ShowOptions option = new ShowOptions();
 		option.resultCallback = AdCallbackhandler;
 
-		// If no ad is ready, nothing is shown and the callback never runs, so rewardPowerUps stays
-		// set until some later ad result.
+		// If no ad is ready, nothing is shown and the callback never runs, so rewardPowerUps is
+		// cleared here and no later ad result grants the reward.
 		if (Advertisement.IsReady(zone))
 		{
 			Advertisement.Show(zone,option);
 			StartCoroutine(WaitForAd());
+		}
+		else
+		{
+			rewardPowerUps = false;
 		}
 	}
 

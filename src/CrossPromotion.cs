@@ -96,6 +96,11 @@ public class CrossPromotion : MonoBehaviour
     {
         WWW www = new WWW(imageUrl);
         yield return www;
+        // A failed download leaves the promotion hidden.
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            yield break;
+        }
 
         GetComponentInChildren<RawImage>().texture = www.texture;
         // The Canvas is enabled only after the texture is in place.

@@ -13,6 +13,10 @@ using HedgehogTeam.EasyTouch;
 			EasyTouch.On_SimpleTap += On_SimpleTap;
 		}
 		
+		void OnDisable(){
+			EasyTouch.On_SimpleTap -= On_SimpleTap;
+		}
+
 		void OnDestroy(){
 			EasyTouch.On_SimpleTap -= On_SimpleTap;
 		}

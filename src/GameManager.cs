@@ -363,7 +363,7 @@ public class GameManager : MonoBehaviour {
 		timeDelay = 0f;
 		Moves += 1;
 		GameValues.gameMoves = Moves;
-		Text_Moves.text = "Moves: " + Moves.ToString ();
+		Text_Moves.text = LocalisationTexts.instance.GetLocalisedText("Moves") + ": " + Moves.ToString ();
 
 		// Waiting on the safe square finishes the level without moving the cameras or guards.
 		if ( GameValues.Instance.GameFinishPosition == Player.transform.position)
@@ -423,7 +423,7 @@ public class GameManager : MonoBehaviour {
 		if (GameValues.Instance.GameFinishPosition == Player.transform.position + new Vector3 (0, 1, 0)) 
 		{
 			Moves += 1;
-			Text_Moves.text = "Moves: " + Moves.ToString ();
+			Text_Moves.text = LocalisationTexts.instance.GetLocalisedText("Moves") + ": " + Moves.ToString ();
 			isFinish = true;
 			tutorialChecks ();
 			return;
@@ -456,7 +456,7 @@ public class GameManager : MonoBehaviour {
 			}
 
 			Moves += 1;
-			Text_Moves.text = "Moves: " + Moves.ToString ();
+			Text_Moves.text = LocalisationTexts.instance.GetLocalisedText("Moves") + ": " + Moves.ToString ();
 
 
 		}
@@ -495,7 +495,7 @@ public class GameManager : MonoBehaviour {
 		if (GameValues.Instance.GameFinishPosition == Player.transform.position + new Vector3 (0, -1, 0)) 
 		{
 			Moves += 1;
-			Text_Moves.text = "Moves: " + Moves.ToString ();
+			Text_Moves.text = LocalisationTexts.instance.GetLocalisedText("Moves") + ": " + Moves.ToString ();
 			isFinish = true;
 			tutorialChecks ();
 			return;
@@ -524,7 +524,7 @@ public class GameManager : MonoBehaviour {
 				GuardVision.moveGuard [i] = true;
 			}
 			Moves += 1;
-			Text_Moves.text = "Moves: " + Moves.ToString ();
+			Text_Moves.text = LocalisationTexts.instance.GetLocalisedText("Moves") + ": " + Moves.ToString ();
 
 		}
 
@@ -561,7 +561,7 @@ public class GameManager : MonoBehaviour {
 		if (GameValues.Instance.GameFinishPosition == Player.transform.position + new Vector3 (1, 0, 0)) 
 		{
 			Moves += 1;
-			Text_Moves.text = "Moves: " + Moves.ToString ();
+			Text_Moves.text = LocalisationTexts.instance.GetLocalisedText("Moves") + ": " + Moves.ToString ();
 			isFinish = true;
 			return;
 		}
@@ -591,7 +591,7 @@ public class GameManager : MonoBehaviour {
 				GuardVision.moveGuard [i] = true;
 			}
 			Moves += 1;
-			Text_Moves.text = "Moves: " + Moves.ToString ();
+			Text_Moves.text = LocalisationTexts.instance.GetLocalisedText("Moves") + ": " + Moves.ToString ();
 
 		}
 
@@ -631,7 +631,7 @@ public class GameManager : MonoBehaviour {
 			isFinish = true;
 			tutorialChecks ();
 			Moves += 1;
-			Text_Moves.text = "Moves: " + Moves.ToString ();
+			Text_Moves.text = LocalisationTexts.instance.GetLocalisedText("Moves") + ": " + Moves.ToString ();
 			return;
 		}
 	
@@ -659,7 +659,7 @@ public class GameManager : MonoBehaviour {
 				GuardVision.moveGuard [i] = true;
 			}
 			Moves += 1;
-			Text_Moves.text = "Moves: " + Moves.ToString ();
+			Text_Moves.text = LocalisationTexts.instance.GetLocalisedText("Moves") + ": " + Moves.ToString ();
 
 		}
 

@@ -47,17 +47,17 @@ public class GameValues
     public string moreGames = "https://links.games.example/more-games";
     public string rateUs = "https://links.games.example/rate-us";
 
-    public static string achievement_the_serial_flyer = "The_Tourist";
-    public static string achievement_smashed = "The_Traveller";
+    public static string achievement_the_serial_flyer = "The_Serial_Flyer";
+    public static string achievement_smashed = "Smashed";
     public static string leaderboard_levels_completed = "Levels_Completed";
-    public static string achievement_the_tourist = "The_Frequent_Flyer";
-    public static string achievement_the_frequent_flyer = "Globetrotter";
-    public static string achievement_the_silent_killer = "The_Serial_Flyer";
+    public static string achievement_the_tourist = "The_Tourist";
+    public static string achievement_the_frequent_flyer = "The_Frequent_Flyer";
+    public static string achievement_the_silent_killer = "The_Silent_Killer";
     public static string achievement_penny_pincher = "Penny_Pincher";
-    public static string achievement_the_traveller = "The_Silent_Killer";
-    public static string achievement_the_greatest_thief = "Smashed";
+    public static string achievement_the_traveller = "The_Traveller";
+    public static string achievement_the_greatest_thief = "The_Greatest_Thief";
     public static string achievement_hacked = "Hacked";
-    public static string achievement_globetrotter = "The_Greatest_Thief";
+    public static string achievement_globetrotter = "Globetrotter";
 
     public bool soundOn = true;
     public bool musicOn = true;

@@ -52,11 +52,11 @@ public class Infalater : MonoBehaviour {
 
     private void countdown()
     {
-        // Re-invokes itself once a second. After a win (isGameOver) the chain stops quietly with
-        // no revive or loss.
+        // Re-invokes itself once a second. After a win (isGameOver) or under the revive screen the
+        // chain stops quietly with no revive or loss.
         t--;
         TimeText2.text = t.ToString();
-        if (t > 0 && !isGameOver)
+        if (t > 0 && !isGameOver && !isReviveScreenOn)
             Invoke("countdown", 1.0f);
         else if (t <= 0)
         {
@@ -90,11 +90,10 @@ public class Infalater : MonoBehaviour {
             return;
         }
 
-        // The jump sound plays on every frame a touch is down; only TouchPhase.Began moves the
-        // player.
+        // A touch plays the jump sound and moves the player once, in its TouchPhase.Began frame.
         if (!isReviveScreenOn && Input.touchCount > 0)
         {
-            if (GameValues.Instance.soundOn)
+            if (GameValues.Instance.soundOn && Input.GetTouch(0).phase == TouchPhase.Began)
             {
                 AudioSource.PlayClipAtPoint(jumpSound, cameraPos, 0.1f);
             }
@@ -244,7 +243,7 @@ public class Infalater : MonoBehaviour {
     void LoadMainMenuAfterLevels()
     {
         float fadeTime = GetComponent<Fading>().BeginFade(1);
-        Invoke("LoadLooseSceneAfterFading", fadeTime);
+        Invoke("LoadMenuAferFading", fadeTime);
     }
 
     void LoadMenuAferFading()

@@ -204,8 +204,7 @@ public class MenuManagerScript : MonoBehaviour {
 		Invoke ("BGAnimation", animationspeed);
 
 
-		// This handler is subscribed on every Start and never removed here, so each scene load
-		// adds another subscription.
+		// Subscribed on every Start and removed in OnDestroy, so a scene load leaves no stale handler.
 		HedgehogTeam.EasyTouch.EasyTouch.On_TouchStart += On_TouchStart;
 
 
@@ -282,11 +281,12 @@ public class MenuManagerScript : MonoBehaviour {
 				swipeDirection = touch.position - swipeStart;
 				swipeDirectionMagnitude = swipeDirection.sqrMagnitude;
 			}
-			// The swipe latch opens again only when the finger lifts, so one touch triggers at
-			// most one page change.
+			// The swipe latch opens again only when the finger lifts, and the drag is cleared with
+			// it, so one touch triggers at most one page change.
 			if (touchDetected && touch.phase == TouchPhase.Ended)
 			{
 				touchDetected = false;
+				swipeDirection = Vector2.zero;
 			}
 				
 		// A new touch clears the old drag, so it is judged only by its own movement.
@@ -604,6 +604,11 @@ public class MenuManagerScript : MonoBehaviour {
 
 	public void On_TouchStart(Gesture gesture)
 	{
+	}
+
+	void OnDestroy()
+	{
+		HedgehogTeam.EasyTouch.EasyTouch.On_TouchStart -= On_TouchStart;
 	}
 
 

@@ -8,6 +8,9 @@ using HedgehogTeam.EasyTouch;
 		void OnEnable(){
 			EasyTouch.On_TouchStart += On_TouchStart;
 		}
+		void OnDisable(){
+			EasyTouch.On_TouchStart -= On_TouchStart;
+		}
 		void OnDestroy(){
 			EasyTouch.On_TouchStart -= On_TouchStart;
 		}

@@ -41,6 +41,7 @@ public class SetCredits : MonoBehaviour
 
     void SetPlayAnimationFalse()
     {
+        oneTimeCoroutine = true;
         playCollectRewardAnimation = false;
     }
     IEnumerator countCredits()
@@ -51,8 +52,8 @@ public class SetCredits : MonoBehaviour
             {
                 lastMoveTime = Time.time;
                 currentCredits += 2;
-                t.text = "CR: " + currentCredits.ToString();
             }    
+            t.text = "CR: " + currentCredits.ToString();
             yield return null;
         }
         if(currentCredits > GameValues.Instance.currentCredits)

@@ -61,6 +61,8 @@ public class MinigameTests : GameTest
         HitObstacle();
         Assert.Equal("InfiltrateDestroy", Get<Animator>("Player").state);
         Assert.True(Find("ReviveScreen").activeSelf);
+        Assert.DoesNotContain("Scene Loose", Run("wait 11"));
+        Assert.True(Find("ReviveScreen").activeSelf);
 
         GameManager.lastUsedRevive = 1;
         Assert.Contains("== Scene Infiltrate", Run("load Infiltrate"));

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -119,6 +120,14 @@ public class RuleTests : GameTest
         Assert.True(Find("Day3Current").activeSelf);
         Assert.Equal("200 Credits", Reward(DateTime.Now.AddDays(-3), 2));
         Assert.Equal("200 Credits", Reward(DateTime.Now.AddDays(-1), 5));
+
+        PlayerPrefs.SetInt("daysRewarded", 2);
+        MenuManagerScript.rewardChecked = true;
+        typeof(MenuManagerScript).GetField("oldDate", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new DateTime(2026, 1, 31));
+        typeof(MenuManagerScript).GetField("currentDate", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new DateTime(2026, 2, 1));
+        StartGame();
+        Run("click Reward");
+        Assert.Equal("500 Credits", Text("RewardText"));
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using GooglePlayGames;
 using UnityEngine;
@@ -82,6 +83,12 @@ public class StartTests : GameTest
         Assert.Equal(-1, menu.currentmap);
         Run("swipe right\nwait 1");
         Assert.Equal(0, menu.currentmap);
+        foreach (var phase in new[] { TouchPhase.Began }.Concat(Enumerable.Repeat(TouchPhase.Moved, 50)).Append(TouchPhase.Ended))
+        {
+            Input.SetTouch(new Touch { phase = phase, position = new Vector2(phase == TouchPhase.Began ? 540 : 240, 960) });
+            Host.Frames(1);
+        }
+        Assert.Equal(-1, menu.currentmap);
         Run("key escape");
         Assert.False(Find("Maps").activeSelf);
         Assert.True(Find("Menu").activeSelf);

@@ -18,7 +18,7 @@ namespace HedgehogTeam.EasyTouch
 
     public class EasyTouch
     {
-        public enum EvtType { On_TouchStart, On_TouchUp, On_SimpleTap, On_DoubleTap }
+        public enum EvtType { None, On_TouchStart, On_TouchUp, On_SimpleTap, On_DoubleTap }
         public delegate void TouchHandler(Gesture gesture);
 
         public static event TouchHandler On_TouchStart, On_TouchUp, On_SimpleTap, On_DoubleTap;
