@@ -12,6 +12,10 @@ using HedgehogTeam.EasyTouch;
 			EasyTouch.On_TouchUp += On_TouchUp;
 		}
 
+		void OnDisable(){
+			EasyTouch.On_TouchUp -= On_TouchUp;
+		}
+
 		void OnDestroy(){
 			EasyTouch.On_TouchUp -= On_TouchUp;
 		}
