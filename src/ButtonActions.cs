@@ -28,10 +28,10 @@ public class ButtonActions : MonoBehaviour {
             AudioSource.PlayClipAtPoint(uiButtonSounds, cameraObj.transform.position, uiButtonVolume);
 
 
-        float t=  Fading.instance.BeginFade(1);
+        float fadeTime=  Fading.instance.BeginFade(1);
        
-        // Invoke delays the load by t seconds so the fade-out finishes first.
-        Invoke("LoadScene0AfterFading",t);
+        // Invoke delays the load by fadeTime seconds so the fade-out finishes first.
+        Invoke("LoadMenuAfterFading",fadeTime);
 
 
     }
@@ -39,14 +39,14 @@ public class ButtonActions : MonoBehaviour {
     /// <summary>
     /// Scenes are chosen by build index here, so this depends on the order in Build Settings.
     /// </summary>
-    void LoadScene0AfterFading()
+    void LoadMenuAfterFading()
     {
         
         SceneManager.LoadSceneAsync(1);
         
     }
 
-    void LoadScene1AfterFading()
+    void LoadLevelAfterFading()
     {
        
         SceneManager.LoadSceneAsync(2);
@@ -75,9 +75,9 @@ public class ButtonActions : MonoBehaviour {
         parameters.Add("Level Number: ", GameValues.Instance.CurrentLevelNum+1);
         Analytics.CustomEvent(eventName, parameters);
 
-        float t = Fading.instance.BeginFade(1);
+        float fadeTime = Fading.instance.BeginFade(1);
         
-        Invoke("LoadScene1AfterFading", t);
+        Invoke("LoadLevelAfterFading", fadeTime);
 
         
     }
@@ -93,7 +93,7 @@ public class ButtonActions : MonoBehaviour {
             return;
         }
 
-        float t = Fading.instance.BeginFade(1);
+        float fadeTime = Fading.instance.BeginFade(1);
 
         //analytics
         string eventName = "LevelWin_Tap_Next";
@@ -120,12 +120,12 @@ public class ButtonActions : MonoBehaviour {
             (GameValues.Instance.CurrentLevelNum==40 && GameValues.Instance.continentsUnlocked[4]==0))
         {
             MenuManagerScript.unlockContinent = true;
-            Invoke("LoadMainMenuForNewContinent",t);
+            Invoke("LoadMainMenuForNewContinent",fadeTime);
         }
         else
         {
             GameValues.Instance.CurrentLevelNum += 1;
-            Invoke("LoadGamePlayAfterFading", t);
+            Invoke("LoadGamePlayAfterFading", fadeTime);
         }
         
        
@@ -181,9 +181,9 @@ public class ButtonActions : MonoBehaviour {
             Analytics.CustomEvent(eventName, parameters);
         }
 
-        float t = Fading.instance.BeginFade(1);
+        float fadeTime = Fading.instance.BeginFade(1);
 
-        Invoke("LoadLooseSceneAfterFading",t);
+        Invoke("LoadLooseSceneAfterFading",fadeTime);
     }
 
     void LoadLooseSceneAfterFading()
@@ -216,8 +216,8 @@ public class ButtonActions : MonoBehaviour {
         // Reuses the menu loader. This static flag makes the menu open at level select.
         MenuManagerScript.gotoLevelSelectScreen = true;
 
-        float t = Fading.instance.BeginFade(1);
-        Invoke("LoadMainMenuForNewContinent", t);
+        float fadeTime = Fading.instance.BeginFade(1);
+        Invoke("LoadMainMenuForNewContinent", fadeTime);
     }
 
     public void _RateUs()

@@ -282,11 +282,11 @@ public class GameManager : MonoBehaviour {
 		{
             Analytics.CustomEvent("MainGameplay_LevelLose", new Dictionary<string, object> { { "Level Number: ", GameValues.Instance.CurrentLevelNum + 1 } });
             float waitTime = GetComponent<Fading>().BeginFade(1);
-            Invoke("LoadSceneAfterFading", waitTime);
+            Invoke("LoadLooseSceneAfterFading", waitTime);
 		}
 	}
 
-	void LoadSceneAfterFading()
+	void LoadLooseSceneAfterFading()
 	{
 		SceneManager.LoadScene ("Loose");
 	}
@@ -314,33 +314,33 @@ public class GameManager : MonoBehaviour {
         {
             MiniGameTurn = false;
             float waitTime = GetComponent<Fading>().BeginFade(1);
-            Invoke("LoadScene2AfterFading", waitTime);
+            Invoke("LoadNumberSmashAfterFading", waitTime);
         }
         else
         {
             MiniGameTurn = true;
             float waitTime = GetComponent<Fading>().BeginFade(1);
-            Invoke("LoadScene3AfterFading", waitTime);
+            Invoke("LoadInfiltrateAfterFading", waitTime);
         }
         
 	}
 
-    void LoadScene0AfterFading()
+    void LoadMenuAfterFading()
     {
         SceneManager.LoadScene(1);
     }
 
-    void LoadScene1AfterFading()
+    void LoadLevelAfterFading()
     {
         SceneManager.LoadScene(2);
     }
 
-    void LoadScene2AfterFading()
+    void LoadNumberSmashAfterFading()
     {
         SceneManager.LoadScene(3);
     }
 
-    void LoadScene3AfterFading()
+    void LoadInfiltrateAfterFading()
     {
         SceneManager.LoadScene(4);
     }
@@ -703,13 +703,13 @@ public class GameManager : MonoBehaviour {
 	public void OnMenuButtonClick()
 	{
 		float waitTime = GetComponent<Fading>().BeginFade(1);
-		Invoke("LoadScene0AfterFading", waitTime);
+		Invoke("LoadMenuAfterFading", waitTime);
 	}
 
 	public void OnRestartButtonClick()
 	{
 		float waitTime = GetComponent<Fading>().BeginFade(1);
-		Invoke("LoadScene1AfterFading", waitTime);
+		Invoke("LoadLevelAfterFading", waitTime);
 	}
 
 	public void OnReviveButtonClick()
