@@ -97,7 +97,7 @@ public class CameraVisionController : MonoBehaviour {
 	{
 		yield return new WaitForSeconds (time);
 		// Rotating by -targetangle undoes one turn made with the current sign.
-		transform.Rotate (new Vector3 (0f, 0f, (float)-targetangle));
+		transform.Rotate (new Vector3 (0f, 0f, -targetangle));
 	}
 	public int targetangle = 45;
 	public bool isSlowCamera;

@@ -224,7 +224,7 @@ public class GameManager : MonoBehaviour {
 				Player.SetActive(false);
 				// The safe's child is detached and then eased each frame toward the screen centre;
 				// z is zeroed so it stays on the 2D plane and in front of the camera.
-				newSafePos = Camera.main.ScreenToWorldPoint (new Vector3((int)(Screen.width / 2) ,(int)(Screen.height / 2) ,0));
+				newSafePos = Camera.main.ScreenToWorldPoint (new Vector3(Screen.width / 2 ,Screen.height / 2 ,0));
 				newSafePos.z = 0;
 
 				Invoke ("PlaySafeAnimation", 0.6f);
@@ -839,8 +839,8 @@ public class GameManager : MonoBehaviour {
 	{
 		if (GameValues.Instance.soundOn) 
 		{
-			AudioSource safeOpeningSFX = PlayClipAt (tranquilizerSound, cameraPos);
-			safeOpeningSFX.pitch = 0.5f;
+			AudioSource tranquilizerSFX = PlayClipAt (tranquilizerSound, cameraPos);
+			tranquilizerSFX.pitch = 0.5f;
 		}
 
 		for (int i = 0; i < 4; i++) 

@@ -23,7 +23,7 @@ using HedgehogTeam.EasyTouch;
 			if ( gesture.pickedObject == null){
 				// Converts the touch to a world point, passing 5 as the depth.
 				Vector3 pos = gesture.GetTouchToWorldPoint(5);
-				GameObject go =  Instantiate( touchGameObject, pos, Quaternion.identity) as GameObject;
+				GameObject go =  Instantiate( touchGameObject, pos, Quaternion.identity);
 				// The spawned prefab must carry FingerTouch, which receives this finger's index.
 				go.GetComponent<FingerTouch>().InitTouch( gesture.fingerIndex);
 			}
