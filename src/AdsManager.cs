@@ -27,7 +27,7 @@ public class AdsManager : MonoBehaviour {
 		}
 
 		ShowOptions option = new ShowOptions();
-		option.resultCallback = AdCallbackhandler;
+		option.resultCallback = AdCallbackHandler;
 
 		// If no ad is ready, nothing is shown and the callback never runs, so rewardPowerUps is
 		// cleared here and no later ad result grants the reward.
@@ -42,7 +42,7 @@ public class AdsManager : MonoBehaviour {
 		}
 	}
 
-	void AdCallbackhandler(ShowResult result)
+	void AdCallbackHandler(ShowResult result)
 	{
 
 		switch (result)

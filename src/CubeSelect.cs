@@ -29,14 +29,14 @@ using HedgehogTeam.EasyTouch;
 		private void On_SimpleTap( Gesture gesture){
 			if ( gesture.pickedObject != null && gesture.pickedObject.name == "Cube"){
 				// The reset runs before reassigning, so tapping the same cube again leaves it red.
-				ResteColor();
+				ResetColor();
 				
 				cube = gesture.pickedObject;
 				cube.GetComponent<Renderer>().material.color = Color.red;
 			}
 		}
 		
-		private void ResteColor(){
+		private void ResetColor(){
 			if ( cube != null){
 					cube.GetComponent<Renderer>().material.color = ( new Color( 60f/255f, 143f/255f, 201f/255f, 1));
 			}

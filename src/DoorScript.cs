@@ -25,7 +25,7 @@ public class DoorScript : MonoBehaviour {
     /// <summary>
     /// Steps one frame of DoorOpeningAnimation every 0.2 seconds.
     /// </summary>
-    private void Playanimation()
+    private void PlayAnimation()
     {
         if (i >= DoorOpeningAnimation.Length)
         {
@@ -33,7 +33,7 @@ public class DoorScript : MonoBehaviour {
             return;
         }
         gameObject.GetComponent<SpriteRenderer>().sprite = DoorOpeningAnimation[i++];
-        Invoke("Playanimation", 0.2f);
+        Invoke("PlayAnimation", 0.2f);
     }
 
     public void OpenDoor()
@@ -42,7 +42,7 @@ public class DoorScript : MonoBehaviour {
         Debug.Log("Door: " + GameValues.Instance.AllWallPositions.Count);
         // Collider goes off first so the player can pass while the animation runs.
         gameObject.GetComponent<BoxCollider2D>().enabled = false;
-        Invoke("Playanimation", 0.01f);
+        Invoke("PlayAnimation", 0.01f);
         doorAnim = Instantiate(Resources.Load("DoorAnimation"), transform.position, Quaternion.identity) as GameObject;
         doorAnim.transform.parent = this.gameObject.transform;
         doorAnim.transform.localScale = new Vector3(1, 1, 1);

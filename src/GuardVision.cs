@@ -17,7 +17,7 @@ public class GuardVision : MonoBehaviour {
     public Vector3 PreviousPosition;
     public Vector3 PreviousRotation;
     private Sprite previousSprite;
-    private bool gaurdpreviousdirection;
+    private bool previousGuardDirection;
     private float speed = 4f;
     private float errorForMHLevels;
     private Animator anim;
@@ -68,7 +68,7 @@ public class GuardVision : MonoBehaviour {
         }
         if (ReviveGuard[guardNumber])
         {
-            Invoke("Revivegaurd", GameManager.timeDelay + (0.1f * guardNumber));
+            Invoke("UndoGuardMovement", GameManager.timeDelay + (0.1f * guardNumber));
             ReviveGuard[guardNumber] = false;
         }
     }
@@ -148,8 +148,8 @@ public class GuardVision : MonoBehaviour {
         {
             return;
         }
-        // Snapshot taken before moving so Revivegaurd can undo exactly one step.
-        gaurdpreviousdirection = guardDirection;
+        // Snapshot taken before moving so UndoGuardMovement can undo exactly one step.
+        previousGuardDirection = guardDirection;
         previousSprite = this.gameObject.GetComponent<SpriteRenderer>().sprite;
         PreviousPosition = transform.position;
         PreviousRotation = transform.eulerAngles;
@@ -230,9 +230,9 @@ public class GuardVision : MonoBehaviour {
     /// <summary>
     /// Restores the snapshot from the last guardMovement and removes the catching animation.
     /// </summary>
-    private void Revivegaurd()
+    private void UndoGuardMovement()
     {
-        guardDirection = gaurdpreviousdirection;
+        guardDirection = previousGuardDirection;
         this.gameObject.GetComponent<SpriteRenderer>().sprite = previousSprite;
         this.transform.position = PreviousPosition;
         this.transform.eulerAngles = PreviousRotation;

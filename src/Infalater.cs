@@ -243,10 +243,10 @@ public class Infalater : MonoBehaviour {
     void LoadMainMenuAfterLevels()
     {
         float fadeTime = GetComponent<Fading>().BeginFade(1);
-        Invoke("LoadMenuAferFading", fadeTime);
+        Invoke("LoadMenuAfterFading", fadeTime);
     }
 
-    void LoadMenuAferFading()
+    void LoadMenuAfterFading()
     {
         SceneManager.LoadScene("Menu");
     }

@@ -55,7 +55,7 @@ public class MenuManagerScript : MonoBehaviour {
 	/// Cooldown in seconds between two swipe-driven map changes, so one long drag cannot page
 	/// through several continents.
 	/// </summary>
-	private float touchGapDiffernce = 0.8f;
+	private float touchGapDifference = 0.8f;
 
 	private Touch touch;
 	private Vector2 swipeStart;
@@ -298,7 +298,7 @@ public class MenuManagerScript : MonoBehaviour {
 				{
 					touchDetected = true;
 					OnPreviousButtonClick();
-					touchGap = touchGapDiffernce;
+					touchGap = touchGapDifference;
 				}
 			}
 			else if(swipeDirection.x < -swipeLimit && swipeDirection.y > -swipeLimit && swipeDirection.y < swipeLimit)
@@ -307,7 +307,7 @@ public class MenuManagerScript : MonoBehaviour {
 				{
 					touchDetected = true;
 					OnNextButtonClick();
-					touchGap = touchGapDiffernce;
+					touchGap = touchGapDifference;
 				}
 			}
 			else if(swipeDirection.y < -swipeLimit && swipeDirection.x > -swipeLimit && swipeDirection.x < swipeLimit)

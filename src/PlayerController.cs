@@ -108,8 +108,8 @@ public class PlayerController : MonoBehaviour
         direction = 3;
         Previousposition = transform.position;
         Vector3 currentPosition = transform.localPosition;
-        int minimunX = 0;
-        if (currentPosition.x > minimunX)
+        int minimumX = 0;
+        if (currentPosition.x > minimumX)
         {
             
             foreach(Vector3 tempWall in GameValues.Instance.AllWallPositions)

@@ -6,10 +6,10 @@ public class TurnAnimatorOn : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        Invoke("TurItOn", delay);
+        Invoke("TurnItOn", delay);
     }
 
-    void TurItOn()
+    void TurnItOn()
     {
         GetComponent<Animator>().enabled = true;
     }
