@@ -102,19 +102,19 @@ public class MenuManagerScript : MonoBehaviour {
 		// survives scene reloads.
 		if (!rewardChecked) {
 			currentDate = System.DateTime.Now.AddDays (0);
-			long temp;
+			long lastDateBinary;
 			// A missing or unparsable saved date falls back to 0, which is then treated as "never
 			// rewarded".
 			try {
-				temp = Convert.ToInt64 (PlayerPrefs.GetString ("lastDate"));
+				lastDateBinary = Convert.ToInt64 (PlayerPrefs.GetString ("lastDate"));
 			} catch {
-				temp = 0;
+				lastDateBinary = 0;
 			}
 
-			oldDate = DateTime.FromBinary (temp);
+			oldDate = DateTime.FromBinary (lastDateBinary);
 
 			// The marker shows on any other date than the last reward's.
-			if (oldDate.Date != currentDate.Date || temp == 0) {
+			if (oldDate.Date != currentDate.Date || lastDateBinary == 0) {
 				rewardImage.SetActive (true);
 			}
 
@@ -385,8 +385,8 @@ public class MenuManagerScript : MonoBehaviour {
 
 		// BeginFade returns how long the fade lasts, so the menu is swapped only once the screen
 		// is fully faded out.
-		float farBeginFade = GetComponent <Fading>().BeginFade(1);		
-		Invoke ("SetMenuInactiveAfterFade", farBeginFade);
+		float fadeTime = GetComponent <Fading>().BeginFade(1);		
+		Invoke ("SetMenuInactiveAfterFade", fadeTime);
 
 	}
 
@@ -395,7 +395,7 @@ public class MenuManagerScript : MonoBehaviour {
 	public void SetMenuInactiveAfterFade()
 	{
 
-		float farBeginFade = GetComponent <Fading>().BeginFade(-1);
+		float fadeTime = GetComponent <Fading>().BeginFade(-1);
 		Maps.SetActive (true);
 		credits.SetActive (true);
 		Menu.SetActive (false);
@@ -439,8 +439,8 @@ public class MenuManagerScript : MonoBehaviour {
 
 
 
-		float farBeginFade = GetComponent <Fading>().BeginFade(1);	
-		Invoke ("LoadGamePlayAfterFading", farBeginFade);
+		float fadeTime = GetComponent <Fading>().BeginFade(1);	
+		Invoke ("LoadGamePlayAfterFading", fadeTime);
 
 
 
@@ -462,8 +462,8 @@ public class MenuManagerScript : MonoBehaviour {
 		GameValues.Instance.Currentlevel ="MediumLevel";
 
 
-		float farBeginFade = GetComponent <Fading>().BeginFade(1);	
-		Invoke ("LoadGamePlayAfterFading", farBeginFade);
+		float fadeTime = GetComponent <Fading>().BeginFade(1);	
+		Invoke ("LoadGamePlayAfterFading", fadeTime);
 
 	}
 
@@ -476,8 +476,8 @@ public class MenuManagerScript : MonoBehaviour {
 		GameValues.Instance.Currentlevel ="HardLevel";
 
 
-		float farBeginFade = GetComponent <Fading>().BeginFade(1);	
-		Invoke ("LoadGamePlayAfterFading", farBeginFade);
+		float fadeTime = GetComponent <Fading>().BeginFade(1);	
+		Invoke ("LoadGamePlayAfterFading", fadeTime);
 
 	}
 
@@ -488,7 +488,7 @@ public class MenuManagerScript : MonoBehaviour {
 	/// ep, cp, wp, ctp, dp, bp, gp) is skipped. Inside a field, '.' separates entries and ','
 	/// separates coordinates.
 	/// </summary>
-	private void LoadLevelData(string pp,int levelnum,int diff){
+	private void LoadLevelData(string levelFileName,int levelnum,int diff){
 
 		GameValues.Instance.AllCameraVisionPositions.Clear ();
 		GameValues.Instance.AllCreditPositions.Clear ();
@@ -497,21 +497,21 @@ public class MenuManagerScript : MonoBehaviour {
 		GameValues.Instance.AllButtonPositions.Clear ();
 		GameValues.Instance.AllDoorPositions.Clear ();
 
-		TextAsset v = Resources.Load(pp) as TextAsset;
-		string[] levelstring = v.text.Split(new char[] {'\n'});
+		TextAsset levelFile = Resources.Load(levelFileName) as TextAsset;
+		string[] levelstring = levelFile.text.Split(new char[] {'\n'});
 
 		///if total levels are fewer, drop by one level and check again
 
-		if(levelstring.Length<PlayerPrefs.GetInt (pp, 1)-diff){
+		if(levelstring.Length<PlayerPrefs.GetInt (levelFileName, 1)-diff){
 			// When the saved progress is beyond the available levels, it steps down by one and
 			// retries. This recursion ends at 0 at the lowest.
-			int temp = PlayerPrefs.GetInt (pp, 1);
-			temp--;
-			if (temp < 0) {
-				temp = 0;
+			int savedLevel = PlayerPrefs.GetInt (levelFileName, 1);
+			savedLevel--;
+			if (savedLevel < 0) {
+				savedLevel = 0;
 			}
-			PlayerPrefs.SetInt (pp, temp);
-			LoadLevelData (pp, levelnum, diff);
+			PlayerPrefs.SetInt (levelFileName, savedLevel);
+			LoadLevelData (levelFileName, levelnum, diff);
 			return;
 		}
 
@@ -534,21 +534,21 @@ public class MenuManagerScript : MonoBehaviour {
 		print ("caming");
 		if (!levelstring[2].Contains ("cp")) {
 
-			string[] camerapos = levelstring [2].Split (new char[] { '.' });
-			foreach(string s in camerapos){
-				string[] cam = s.Split (new char[] { ',' });
-				GameValues.Instance.AllCameraVisionPositions.Add (new Vector3 (int.Parse (cam [0]),int.Parse (cam [1]),0));
+			string[] positions = levelstring [2].Split (new char[] { '.' });
+			foreach(string s in positions){
+				string[] coordinates = s.Split (new char[] { ',' });
+				GameValues.Instance.AllCameraVisionPositions.Add (new Vector3 (int.Parse (coordinates [0]),int.Parse (coordinates [1]),0));
 			}
 
 		}
 		print ("walling");
 		if (!levelstring[3].Contains ("wp")) {
 			print (levelstring[3]);
-			string[] camerapos = levelstring [3].Split (new char[] { '.' });
-			foreach(string s in camerapos){
-				string[] cam = s.Split (new char[] { ',' });
+			string[] positions = levelstring [3].Split (new char[] { '.' });
+			foreach(string s in positions){
+				string[] coordinates = s.Split (new char[] { ',' });
 
-				GameValues.Instance.AllWallPositions.Add (new Vector3 (int.Parse (cam [0]),int.Parse (cam [1]),0));
+				GameValues.Instance.AllWallPositions.Add (new Vector3 (int.Parse (coordinates [0]),int.Parse (coordinates [1]),0));
 			}
 
 		}
@@ -556,32 +556,32 @@ public class MenuManagerScript : MonoBehaviour {
 		print ("crediting");
 		if (!levelstring[4].Contains ("ctp")) {
 
-			string[] camerapos = levelstring [4].Split (new char[] { '.' });
-			foreach(string s in camerapos){
-				string[] cam = s.Split (new char[] { ',' });
+			string[] positions = levelstring [4].Split (new char[] { '.' });
+			foreach(string s in positions){
+				string[] coordinates = s.Split (new char[] { ',' });
 				// Credits, doors and buttons get z = 1, while start, exit, cameras and walls get z
 				// = 0.
-				GameValues.Instance.AllCreditPositions.Add (new Vector3 (int.Parse (cam [0]),int.Parse (cam [1]),1));
+				GameValues.Instance.AllCreditPositions.Add (new Vector3 (int.Parse (coordinates [0]),int.Parse (coordinates [1]),1));
 			}
 
 		}
 		print("dooring");
 		if (!levelstring[5].Contains ("dp")) {
 
-			string[] camerapos = levelstring [5].Split (new char[] { '.' });
-			foreach(string s in camerapos){
-				string[] cam = s.Split (new char[] { ',' });
-				GameValues.Instance.AllDoorPositions.Add (new Vector3 (int.Parse (cam [0]),int.Parse (cam [1]),1));
+			string[] positions = levelstring [5].Split (new char[] { '.' });
+			foreach(string s in positions){
+				string[] coordinates = s.Split (new char[] { ',' });
+				GameValues.Instance.AllDoorPositions.Add (new Vector3 (int.Parse (coordinates [0]),int.Parse (coordinates [1]),1));
 			}
 
 		}
 		print("buttoning");
 		if (!levelstring[6].Contains ("bp")) {
 
-			string[] camerapos = levelstring [6].Split (new char[] { '.' });
-			foreach(string s in camerapos){
-				string[] cam = s.Split (new char[] { ',' });
-				GameValues.Instance.AllButtonPositions.Add (new Vector3 (int.Parse (cam [0]),int.Parse (cam [1]),1));
+			string[] positions = levelstring [6].Split (new char[] { '.' });
+			foreach(string s in positions){
+				string[] coordinates = s.Split (new char[] { ',' });
+				GameValues.Instance.AllButtonPositions.Add (new Vector3 (int.Parse (coordinates [0]),int.Parse (coordinates [1]),1));
 			}
 
 		}
@@ -590,12 +590,12 @@ public class MenuManagerScript : MonoBehaviour {
 		print (levelstring [7]);
 		if (!levelstring[7].Contains ("gp")) {
 			print (levelstring [7]);
-			string[] camerapos = levelstring [7].Split (new char[] { '.' });
-			foreach(string s in camerapos){
-				string[] cam = s.Split (new char[] { ',' });
-				print (cam);
+			string[] positions = levelstring [7].Split (new char[] { '.' });
+			foreach(string s in positions){
+				string[] coordinates = s.Split (new char[] { ',' });
+				print (coordinates);
 				// Guards need four integers each, and an entry with fewer throws an index error.
-				GameValues.Instance.AllGuardPositions.Add (new Vector4 (int.Parse (cam [0]),int.Parse (cam [1]),int.Parse (cam [2]),int.Parse (cam [3])));
+				GameValues.Instance.AllGuardPositions.Add (new Vector4 (int.Parse (coordinates [0]),int.Parse (coordinates [1]),int.Parse (coordinates [2]),int.Parse (coordinates [3])));
 			}
 
 		}
@@ -819,7 +819,7 @@ public class MenuManagerScript : MonoBehaviour {
 		this.creditsText.text = "CR: "+GameValues.Instance.currentCredits;
 	}
 
-	public void _LockedContinentPressed(int i){
+	public void _LockedContinentPressed(int continentNumber){
 		if (GameValues.Instance.soundOn) {
 			AudioSource.PlayClipAtPoint (buttonClickSound, cameraPos, menuSoundVolume);
 		}
@@ -836,7 +836,7 @@ public class MenuManagerScript : MonoBehaviour {
 			} 
 		}
 		// Only the next continent in order can be unlocked.
-		if (i > unlocked+1) {
+		if (continentNumber > unlocked+1) {
 			lockingError.transform.GetChild (0).gameObject.GetComponent<TextMeshProUGUI> ().text = "Unlock Previous Continent";
 			lockingError.SetActive (true);
 			return;
@@ -850,10 +850,10 @@ public class MenuManagerScript : MonoBehaviour {
 
 		//checks for condition, if not matched display panel of not matched,else display proper panel 
 
-		UnlockContinent[i].SetActive (true);
+		UnlockContinent[continentNumber].SetActive (true);
 	}
 
-	public void _UnlockContinent(int i){
+	public void _UnlockContinent(int continentNumber){
 		int unlocked=0;
 		int[] checkpoints = new int[]{ 9, 19, 29, 39 };
 		for (int j = 0; j < GameValues.Instance.continentsUnlocked.Length; j++) {
@@ -861,7 +861,7 @@ public class MenuManagerScript : MonoBehaviour {
 				unlocked = j;
 			} 
 		}
-		if (i > unlocked+1) {
+		if (continentNumber > unlocked+1) {
 			lockingError.transform.GetChild (0).gameObject.GetComponent<TextMeshProUGUI> ().text = "Unlock Previous Continent";
 			lockingError.SetActive (true);
 			return;
@@ -874,16 +874,16 @@ public class MenuManagerScript : MonoBehaviour {
 		}
 		// The same order and checkpoint rules as _LockedContinentPressed are checked again here,
 		// before credits are spent.
-		if (GameValues.Instance.currentCredits < GameValues.Instance.creditsToUnlockContinent[i]) {
+		if (GameValues.Instance.currentCredits < GameValues.Instance.creditsToUnlockContinent[continentNumber]) {
 			insufficientCredits.SetActive (true);
 			return;
 		}
 
 		// Credits are deducted and the unlock flag is set before saving, so both persist together.
-		GameValues.Instance.currentCredits -= GameValues.Instance.creditsToUnlockContinent[i];
-		GameValues.Instance.continentsUnlocked [i] = 1;
+		GameValues.Instance.currentCredits -= GameValues.Instance.creditsToUnlockContinent[continentNumber];
+		GameValues.Instance.continentsUnlocked [continentNumber] = 1;
 		GameValues.Instance.StoreValues ();
-		maps[i].GetComponent<MapBehavior>().UnlockMap();
+		maps[continentNumber].GetComponent<MapBehavior>().UnlockMap();
 
 
 
