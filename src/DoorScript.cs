@@ -5,7 +5,7 @@ public class DoorScript : MonoBehaviour {
 
     public Sprite[] sprites;
     public Sprite[] DoorOpeningAnimation;
-    private int i;
+    private int frame;
 
     private GameObject doorAnim;
 
@@ -15,7 +15,7 @@ public class DoorScript : MonoBehaviour {
         // Each closed door registers its local position; OpenDoor removes it again.
         GameValues.Instance.AllWallPositions.Add(transform.localPosition);
         Debug.Log("Door: " + GameValues.Instance.AllWallPositions.Count);        
-        i = 0;
+        frame = 0;
 	}
 
     void Update()
@@ -27,12 +27,12 @@ public class DoorScript : MonoBehaviour {
     /// </summary>
     private void PlayAnimation()
     {
-        if (i >= DoorOpeningAnimation.Length)
+        if (frame >= DoorOpeningAnimation.Length)
         {
             doorAnim.SetActive(false);            
             return;
         }
-        gameObject.GetComponent<SpriteRenderer>().sprite = DoorOpeningAnimation[i++];
+        gameObject.GetComponent<SpriteRenderer>().sprite = DoorOpeningAnimation[frame++];
         Invoke("PlayAnimation", 0.2f);
     }
 

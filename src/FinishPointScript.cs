@@ -5,7 +5,7 @@ public class FinishPointScript : MonoBehaviour {
     public Sprite[] sprites;
 
     public SpriteRenderer spriteRenderer;
-    private int i;
+    private int frame;
 
     private float speed = 0.15f;
 
@@ -13,7 +13,7 @@ public class FinishPointScript : MonoBehaviour {
 	void Start () {
 
         GameValues.Instance.GameFinishPosition = transform.position;
-        i = 0;        
+        frame = 0;        
         
 	}
 
@@ -22,9 +22,9 @@ public class FinishPointScript : MonoBehaviour {
     /// </summary>
     public void anim()
     {
-        if (i > 6) return;
-        spriteRenderer.sprite = sprites[i];
-        i++;        
+        if (frame > 6) return;
+        spriteRenderer.sprite = sprites[frame];
+        frame++;        
         Invoke("anim", speed);
     }
 }

@@ -121,10 +121,10 @@ public class GameValues
     /// <summary>
     /// Boards are square here, so one size sets both axes.
     /// </summary>
-    public void SetMaxValues(int m)
+    public void SetMaxValues(int size)
     {
-        maxX = m;
-        maxY = m;
+        maxX = size;
+        maxY = size;
     }
 
     public void LoadValues()
@@ -136,40 +136,40 @@ public class GameValues
         allTimeScore = PlayerPrefs.GetInt("allTimeScore");
         for (int i = 0; i < levelCompleted.Length; i++)
         {
-            string temp = "levelCompleted" + i;
-            levelCompleted[i] = PlayerPrefs.GetInt(temp);
+            string key = "levelCompleted" + i;
+            levelCompleted[i] = PlayerPrefs.GetInt(key);
         }
         for (int i = 0; i < levelAverageMoves.Length; i++)
         {
-            string temp = "levelAverageMoves" + i;
-            if (PlayerPrefs.HasKey(temp))
+            string key = "levelAverageMoves" + i;
+            if (PlayerPrefs.HasKey(key))
             {
-                levelAverageMoves[i] = PlayerPrefs.GetInt(temp);
+                levelAverageMoves[i] = PlayerPrefs.GetInt(key);
             }
         }
         for (int i = 0; i < creditsToUnlockContinent.Length; i++)
         {
-            string temp = "creditsToUnlockContinent" + i;
-            if (PlayerPrefs.HasKey(temp))
+            string key = "creditsToUnlockContinent" + i;
+            if (PlayerPrefs.HasKey(key))
             {
-                creditsToUnlockContinent[i] = PlayerPrefs.GetInt(temp);
+                creditsToUnlockContinent[i] = PlayerPrefs.GetInt(key);
             }
         }
         for (int i = 0; i < levelCreditsReward.Length; i++)
         {
-            string temp = "levelCreditsReward" + i;
-            if (PlayerPrefs.HasKey(temp))
+            string key = "levelCreditsReward" + i;
+            if (PlayerPrefs.HasKey(key))
             {
-                levelCreditsReward[i] = PlayerPrefs.GetInt(temp);
+                levelCreditsReward[i] = PlayerPrefs.GetInt(key);
             }
         }
 
         for (int i = 0; i < continentsUnlocked.Length; i++)
         {
-            string temp = "continentsUnlocked" + i;
-            if (PlayerPrefs.HasKey(temp))
+            string key = "continentsUnlocked" + i;
+            if (PlayerPrefs.HasKey(key))
             {
-                continentsUnlocked[i] = PlayerPrefs.GetInt(temp);
+                continentsUnlocked[i] = PlayerPrefs.GetInt(key);
             }
         }
 
@@ -240,13 +240,13 @@ public class GameValues
         PlayerPrefs.SetInt("currentCredits", currentCredits);
         for (int i = 0; i < levelCompleted.Length; i++)
         {
-            string temp = "levelCompleted" + i;
-            PlayerPrefs.SetInt(temp, levelCompleted[i]);
+            string key = "levelCompleted" + i;
+            PlayerPrefs.SetInt(key, levelCompleted[i]);
         }
         for (int i = 0; i < continentsUnlocked.Length; i++)
         {
-            string temp = "continentsUnlocked" + i;
-            PlayerPrefs.SetInt(temp, continentsUnlocked[i]);
+            string key = "continentsUnlocked" + i;
+            PlayerPrefs.SetInt(key, continentsUnlocked[i]);
         }
         PlayerPrefs.SetInt("allTimeScore", allTimeScore);
         PlayerPrefs.SetInt("PowerUp_Invisible", PowerUp_Invisible);

@@ -23,7 +23,7 @@ public class Infalater : MonoBehaviour {
     public TextMeshProUGUI TimeText;
     public Text TimeText2;
     public bool firsttouch;
-    private int t;
+    private int timeLeft;
     private bool isGameOver;
     public RectTransform finish;
     bool obstacleFirstTimeFlag = true;
@@ -35,8 +35,8 @@ public class Infalater : MonoBehaviour {
     void Start () {
         Time.timeScale = 1f;
         // Ten-second limit. The countdown starts on the first tap, not when the scene loads.
-        t = 10;
-        TimeText2.text = t.ToString();
+        timeLeft = 10;
+        TimeText2.text = timeLeft.ToString();
         firsttouch = false;
         isGameOver = false;
         targetpos = Player.anchoredPosition;
@@ -54,11 +54,11 @@ public class Infalater : MonoBehaviour {
     {
         // Re-invokes itself once a second. After a win (isGameOver) or under the revive screen the
         // chain stops quietly with no revive or loss.
-        t--;
-        TimeText2.text = t.ToString();
-        if (t > 0 && !isGameOver && !isReviveScreenOn)
+        timeLeft--;
+        TimeText2.text = timeLeft.ToString();
+        if (timeLeft > 0 && !isGameOver && !isReviveScreenOn)
             Invoke("countdown", 1.0f);
-        else if (t <= 0)
+        else if (timeLeft <= 0)
         {
             // A revive is offered if none has been used yet (-1) or enough levels have passed. For
             // example, with frequency 3 and the last revive at level 4, the next offer comes from

@@ -3,12 +3,12 @@ using UnityEngine;
 
 public class InflaterObstacle : MonoBehaviour {
 
-    Rigidbody2D Obstacle1;
+    Rigidbody2D obstacleBody;
     public int f;
 
 	// Use this for initialization
 	void Start () {
-        Obstacle1 = GetComponent<Rigidbody2D>();
+        obstacleBody = GetComponent<Rigidbody2D>();
 	}
 	
 	/// <summary>
@@ -16,7 +16,7 @@ public class InflaterObstacle : MonoBehaviour {
 	/// reverses the bias.
 	/// </summary>
 	void FixedUpdate () {
-		Obstacle1.AddForce(new Vector2(UnityEngine.Random.Range(f,5), 0));
+		obstacleBody.AddForce(new Vector2(UnityEngine.Random.Range(f,5), 0));
 	}
 
     private void OnCollisionEnter2D(Collision2D col)

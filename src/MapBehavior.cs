@@ -61,10 +61,10 @@ public class MapBehavior : MonoBehaviour {
 	}
 
 
-	IEnumerator UnlockLevels(GameObject g, float timeDelay){
+	IEnumerator UnlockLevels(GameObject levelButton, float timeDelay){
 
 		yield return new WaitForSeconds (timeDelay);
-		g.SetActive (true);
+		levelButton.SetActive (true);
 	
 	}
 

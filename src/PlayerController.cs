@@ -38,9 +38,9 @@ public class PlayerController : MonoBehaviour
         int maximumY = GameValues.Instance.maxY;
         if (currentPosition.y < maximumY - 1)
         {
-            foreach(Vector3 tempWall in GameValues.Instance.AllWallPositions)
+            foreach(Vector3 wall in GameValues.Instance.AllWallPositions)
             {
-                if(transform.localPosition + new Vector3(0, 1, 0) == tempWall)
+                if(transform.localPosition + new Vector3(0, 1, 0) == wall)
                 {
                     return false;
                 }
@@ -63,9 +63,9 @@ public class PlayerController : MonoBehaviour
         int minimumY = 0;
         if (currentPosition.y > minimumY)
         {
-            foreach(Vector3 tempWall in GameValues.Instance.AllWallPositions)
+            foreach(Vector3 wall in GameValues.Instance.AllWallPositions)
             {
-                if(transform.localPosition - new Vector3(0, 1, 0) == tempWall)
+                if(transform.localPosition - new Vector3(0, 1, 0) == wall)
                 {
                     return false;
                 }
@@ -87,9 +87,9 @@ public class PlayerController : MonoBehaviour
         int maxX = GameValues.Instance.maxX;
         if (currentPosition.x < maxX - 1)
         {
-            foreach(Vector3 tempWall in GameValues.Instance.AllWallPositions)
+            foreach(Vector3 wall in GameValues.Instance.AllWallPositions)
             {
-                if(transform.localPosition + new Vector3(1, 0, 0 ) == tempWall)
+                if(transform.localPosition + new Vector3(1, 0, 0 ) == wall)
                 {
                     return false;
                 }
@@ -112,9 +112,9 @@ public class PlayerController : MonoBehaviour
         if (currentPosition.x > minimumX)
         {
             
-            foreach(Vector3 tempWall in GameValues.Instance.AllWallPositions)
+            foreach(Vector3 wall in GameValues.Instance.AllWallPositions)
             {
-                if(transform.localPosition - new Vector3(1, 0, 0) == tempWall)
+                if(transform.localPosition - new Vector3(1, 0, 0) == wall)
                 {
                     return false;
                 }

@@ -7,7 +7,7 @@ public class SetCredits : MonoBehaviour
 {
     public static bool playCollectRewardAnimation = false;
 
-    TextMeshProUGUI t;
+    TextMeshProUGUI creditsText;
     int currentCredits;
     float lastMoveTime;
     float waitTimeForMoves = 0.01f;
@@ -16,8 +16,8 @@ public class SetCredits : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        t = GetComponent<TextMeshProUGUI>();
-        t.text = "CR: " + GameValues.Instance.currentCredits;
+        creditsText = GetComponent<TextMeshProUGUI>();
+        creditsText.text = "CR: " + GameValues.Instance.currentCredits;
         currentCredits = GameValues.Instance.currentCredits;
     }
 
@@ -35,7 +35,7 @@ public class SetCredits : MonoBehaviour
         }
         else
         {
-            t.text = "CR: " + GameValues.Instance.currentCredits;    
+            creditsText.text = "CR: " + GameValues.Instance.currentCredits;    
         }
     }
 
@@ -53,13 +53,13 @@ public class SetCredits : MonoBehaviour
                 lastMoveTime = Time.time;
                 currentCredits += 2;
             }    
-            t.text = "CR: " + currentCredits.ToString();
+            creditsText.text = "CR: " + currentCredits.ToString();
             yield return null;
         }
         if(currentCredits > GameValues.Instance.currentCredits)
         {
             currentCredits = GameValues.Instance.currentCredits;
-             t.text = "CR: " + currentCredits.ToString();
+             creditsText.text = "CR: " + currentCredits.ToString();
         }
         playCollectRewardAnimation = false;
     }
