@@ -7,7 +7,6 @@ public class ShowTextSlowly : MonoBehaviour
     int index = 1;
     TextMeshProUGUI textBox;
     string text;
-    string SlowTextString;
     // Start is called before the first frame update
     void Start()
     {
@@ -21,8 +20,7 @@ public class ShowTextSlowly : MonoBehaviour
     {
         while(index <= text.Length)
         {
-            SlowTextString = text.Substring(0, index);
-            textBox.text = SlowTextString;
+            textBox.text = text.Substring(0, index);
             index++;
             yield return new WaitForSeconds(0.2f);
         }
