@@ -852,27 +852,27 @@ public class GameManager : MonoBehaviour {
 		switch (PlayerDirection) 
 		{
 		case 0:
-			GameObject b = Instantiate (BulletPrefab, Player.transform.position + new Vector3 (0f, 0.5f, 0), Quaternion.identity);
-			b.GetComponent<Rigidbody2D> ().AddForce (Vector2.up * 15, ForceMode2D.Force);
-			b.transform.eulerAngles = new Vector3 (0, 0, 90f);
+			GameObject bullet = Instantiate (BulletPrefab, Player.transform.position + new Vector3 (0f, 0.5f, 0), Quaternion.identity);
+			bullet.GetComponent<Rigidbody2D> ().AddForce (Vector2.up * 15, ForceMode2D.Force);
+			bullet.transform.eulerAngles = new Vector3 (0, 0, 90f);
 			break;
 
 		case 1:
-			b = Instantiate (BulletPrefab, Player.transform.position - new Vector3 (0, 0.5f, 0), Quaternion.identity);
-			b.GetComponent<Rigidbody2D> ().AddForce (-Vector2.up * 15);
-			b.transform.eulerAngles = new Vector3 (0, 0, -90f);
+			bullet = Instantiate (BulletPrefab, Player.transform.position - new Vector3 (0, 0.5f, 0), Quaternion.identity);
+			bullet.GetComponent<Rigidbody2D> ().AddForce (-Vector2.up * 15);
+			bullet.transform.eulerAngles = new Vector3 (0, 0, -90f);
 			break;
 
 		case 2:
-			b = Instantiate (BulletPrefab, Player.transform.position + new Vector3 (0.5f, 0, 0), Quaternion.identity);
-			b.GetComponent<Rigidbody2D> ().AddForce (Vector2.right * 15);
-			b.transform.eulerAngles = new Vector3 (0, 0, 0f);
+			bullet = Instantiate (BulletPrefab, Player.transform.position + new Vector3 (0.5f, 0, 0), Quaternion.identity);
+			bullet.GetComponent<Rigidbody2D> ().AddForce (Vector2.right * 15);
+			bullet.transform.eulerAngles = new Vector3 (0, 0, 0f);
 			break;
 
 		case 3:
-			b = Instantiate (BulletPrefab, Player.transform.position - new Vector3 (0.5f, 0, 0), Quaternion.identity);
-			b.GetComponent<Rigidbody2D> ().AddForce (-Vector2.right * 15);
-			b.transform.eulerAngles = new Vector3 (0, 0, 180f);
+			bullet = Instantiate (BulletPrefab, Player.transform.position - new Vector3 (0.5f, 0, 0), Quaternion.identity);
+			bullet.GetComponent<Rigidbody2D> ().AddForce (-Vector2.right * 15);
+			bullet.transform.eulerAngles = new Vector3 (0, 0, 180f);
 			break;
 		}
 	}

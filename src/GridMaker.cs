@@ -20,11 +20,11 @@ public class GridMaker : MonoBehaviour {
         {
             for (int j = 0; j < maxY; j++)
             {
-                GameObject t = Instantiate(GridPrefab, new Vector3(i, j, 0), Quaternion.identity);
+                GameObject tile = Instantiate(GridPrefab, new Vector3(i, j, 0), Quaternion.identity);
                 // The indices are joined without a separator, so names stay unique only while both
                 // sizes are below 10. For example, (1,11) and (11,1) would both give "GridBox111".
-                t.name = "GridBox" + i.ToString() + j.ToString();
-                t.transform.parent = gameObject.transform;
+                tile.name = "GridBox" + i.ToString() + j.ToString();
+                tile.transform.parent = gameObject.transform;
             }
         }
 
@@ -36,23 +36,23 @@ public class GridMaker : MonoBehaviour {
                 Camera.main.transform.position = new Vector3(2, 0, -10f);
                 Camera.main.orthographicSize = 6;
 
-                GameObject t1 = Instantiate(LevelColliders[0], gameObject.transform.position, Quaternion.identity);
-                t1.transform.parent = gameObject.transform;
+                GameObject easyColliders = Instantiate(LevelColliders[0], gameObject.transform.position, Quaternion.identity);
+                easyColliders.transform.parent = gameObject.transform;
                 break;
             case "MediumLevel":
                 Camera.main.transform.position = new Vector3(3, 0, -10f);
                 Camera.main.orthographicSize = 7;
 
-                GameObject t2 = Instantiate(LevelColliders[1], gameObject.transform.position, Quaternion.identity);
-                t2.transform.parent = gameObject.transform;
+                GameObject mediumColliders = Instantiate(LevelColliders[1], gameObject.transform.position, Quaternion.identity);
+                mediumColliders.transform.parent = gameObject.transform;
 
                 break;
             case "HardLevel":
                 Camera.main.transform.position = new Vector3(4, 0, -10f);
                 Camera.main.orthographicSize = 8;
 
-                GameObject t3 = Instantiate(LevelColliders[2], gameObject.transform.position, Quaternion.identity);
-                t3.transform.parent = gameObject.transform;
+                GameObject hardColliders = Instantiate(LevelColliders[2], gameObject.transform.position, Quaternion.identity);
+                hardColliders.transform.parent = gameObject.transform;
                 break;
         }
     }
