@@ -826,7 +826,7 @@ public class LocalisationTexts : MonoBehaviour
 
 	string[] polish = new string[0];
 
-	string[] portugese = new string[0];
+	string[] portuguese = new string[0];
 
 	/// <summary>
 	/// Filled once in Awake; holds one entry per distinct key.
