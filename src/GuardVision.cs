@@ -243,9 +243,9 @@ public class GuardVision : MonoBehaviour {
     /// Moves one tile at 4 units per second, about 0.25 s per step. It then snaps to whole
     /// coordinates so float drift cannot build up over steps.
     /// </summary>
-    private IEnumerator MakeGuardWalk(Vector3 dest)
+    private IEnumerator MakeGuardWalk(Vector3 offset)
     {
-        Vector3 destination = transform.localPosition + dest;
+        Vector3 destination = transform.localPosition + offset;
 
         while (Vector3.Distance(transform.localPosition, destination) > 0.01f)
         {

@@ -164,10 +164,10 @@ public class PlayerController : MonoBehaviour
         GetComponent<BoxCollider2D>().enabled = false;
     }
 
-    IEnumerator MakePlayerWalk(Vector3 dest)
+    IEnumerator MakePlayerWalk(Vector3 offset)
     {
         GameManager.gm.activateControlButtons = false;
-        Vector3 destination = transform.localPosition + dest;
+        Vector3 destination = transform.localPosition + offset;
         while (Vector3.Distance(transform.localPosition, destination) > 0.0001f)
         {
             float step = speed * Time.deltaTime;
