@@ -374,11 +374,11 @@ public class GameManager : MonoBehaviour {
 
 			// Each camera starts 0.1 s after the one before it, so they rotate one after another
 			// instead of all at once. The buttons come back 0.3 s after the last camera starts.
-			foreach (CameraVisionController cams in AllCams)
+			foreach (CameraVisionController cam in AllCams)
 			{
-				if (cams != null)
+				if (cam != null)
 				{
-					StartCoroutine(cams.rotateCamera (timeDelay));
+					StartCoroutine(cam.rotateCamera (timeDelay));
 					timeDelay += 0.1f;
 					}
 			}
@@ -444,9 +444,9 @@ public class GameManager : MonoBehaviour {
 
 			fireGun = false;
 
-			foreach (CameraVisionController cams in AllCams) {
-				if (cams != null) {
-					StartCoroutine (cams.rotateCamera (timeDelay));
+			foreach (CameraVisionController cam in AllCams) {
+				if (cam != null) {
+					StartCoroutine (cam.rotateCamera (timeDelay));
 					timeDelay += 0.1f;
 				}
 			}
@@ -513,9 +513,9 @@ public class GameManager : MonoBehaviour {
 			}
 			fireGun = false;
 
-			foreach (CameraVisionController cams in AllCams) {
-				if (cams != null) {
-					StartCoroutine (cams.rotateCamera (timeDelay));
+			foreach (CameraVisionController cam in AllCams) {
+				if (cam != null) {
+					StartCoroutine (cam.rotateCamera (timeDelay));
 					timeDelay += 0.1f;
 				}
 			}
@@ -580,9 +580,9 @@ public class GameManager : MonoBehaviour {
 			}
 			fireGun = false;
 
-			foreach (CameraVisionController cams in AllCams) {
-				if (cams != null) {
-					StartCoroutine (cams.rotateCamera (timeDelay));
+			foreach (CameraVisionController cam in AllCams) {
+				if (cam != null) {
+					StartCoroutine (cam.rotateCamera (timeDelay));
 					timeDelay += 0.1f;
 				}
 			}
@@ -648,9 +648,9 @@ public class GameManager : MonoBehaviour {
 			}
 			fireGun = false;
 
-			foreach (CameraVisionController cams in AllCams) {
-				if (cams != null) {
-					StartCoroutine (cams.rotateCamera (timeDelay));
+			foreach (CameraVisionController cam in AllCams) {
+				if (cam != null) {
+					StartCoroutine (cam.rotateCamera (timeDelay));
 					timeDelay += 0.1f;
 				}
 			}
@@ -741,9 +741,9 @@ public class GameManager : MonoBehaviour {
 		Player.GetComponent<PlayerController> ().RevivePlayer ();
 		timeDelay = 0f;
 
-		foreach (CameraVisionController CV in AllCams)
+		foreach (CameraVisionController cam in AllCams)
 		{
-				StartCoroutine (CV.ReviveCamera (timeDelay));
+				StartCoroutine (cam.ReviveCamera (timeDelay));
 				timeDelay += 0.2f;
 		}
 		timeDelay += 0.2f;

@@ -61,7 +61,7 @@ public class MenuManagerScript : MonoBehaviour {
 	private Vector2 swipeStart;
 	private Vector2 swipeEnd;
 	private Vector2 swipeDirection;
-	private float swipeDirectionMagnitude;
+	private float swipeDirectionSqrMagnitude;
 	private bool touchDetected;
 	private float touchGap;
 	public static bool rewardCollected;
@@ -279,7 +279,7 @@ public class MenuManagerScript : MonoBehaviour {
 			if (touch.phase == TouchPhase.Moved)
 			{
 				swipeDirection = touch.position - swipeStart;
-				swipeDirectionMagnitude = swipeDirection.sqrMagnitude;
+				swipeDirectionSqrMagnitude = swipeDirection.sqrMagnitude;
 			}
 			// The swipe latch opens again only when the finger lifts, and the drag is cleared with
 			// it, so one touch triggers at most one page change.

@@ -9,8 +9,8 @@ public class SetCredits : MonoBehaviour
 
     TextMeshProUGUI creditsText;
     int currentCredits;
-    float lastMoveTime;
-    float waitTimeForMoves = 0.01f;
+    float lastCountTime;
+    float waitTimeForCredits = 0.01f;
     
     private bool oneTimeCoroutine = true;
     // Start is called before the first frame update
@@ -48,9 +48,9 @@ public class SetCredits : MonoBehaviour
     {
         while(currentCredits < GameValues.Instance.currentCredits)
         {
-            if(Time.time >= lastMoveTime + waitTimeForMoves)
+            if(Time.time >= lastCountTime + waitTimeForCredits)
             {
-                lastMoveTime = Time.time;
+                lastCountTime = Time.time;
                 currentCredits += 2;
             }    
             creditsText.text = "CR: " + currentCredits.ToString();
